@@ -1,0 +1,90 @@
+using System;
+using System.Runtime.ConstrainedExecution;
+using System.Collections.Generic;
+
+namespace MonitorClientLib
+{
+    /// <summary>
+    /// Owns one native monitoring engine through m_pUnman and releases it through Stop or Dispose.
+    /// </summary>
+    public class MonitorClient : IDisposable
+    {
+        private String m_strInstName;
+        
+        public abstract class ISink
+        {
+            public abstract void OnStatus( uint id, uint idParent, String name, String value, Indication ind, bool initialImage );
+            public abstract void OnStatusDelete( uint id );
+            public abstract void OnNotify( uint id, String title, String message, Indication ind, bool showNotification, bool addToEventHistory, DateTime datetime );
+            public abstract void OnShowMonitor(int tab);
+            public abstract void OnAppWindow(UInt64 hwnd);
+            public abstract void OnCredentialRequest( String provclass, String provider, String id, bool passwordOnly, String existingUsername );
+            public abstract void OnDisconnected();
+        };
+
+        public abstract class ISinkView
+        {
+            public abstract void OnProviders( Domain domain, List<ProvInfo> providers );
+            public abstract void OnGroups( Domain domain, String provider, List<String> groups );            
+            public abstract void OnRecords( Domain domain, String provider, String group, String filter, bool moreAvailable, uint startPosition, uint continuationPosition, List<String> records );
+            public abstract void OnAddRecord( Domain domain, String provider, String group, String filter, String record );
+            public abstract void OnDropRecord( Domain domain, String provider, String group, String filter, String record );
+            public abstract void OnRecordUpdate( Domain domain, String provider, String group, String record, bool fInitialImage, List<FieldValue> fields );
+            public abstract void OnListUpdate( Domain domain, String provider, String group, String record, bool fInitialImage, int totalLength, Dictionary<int,String> items );
+            public abstract void OnCreateRecordResponse( Domain domain, String provider, String group, String record, bool fSucceeded, String errorMsg);
+        };
+
+        ISink m_sink;
+        unsafe MonCliUnman* m_pUnman;
+
+
+        /// <summary>
+        /// Stops and frees the native engine if one is held. Once it has been freed, further calls
+        /// do nothing.
+        /// </summary>
+        public unsafe void Stop()
+        {           
+            MonCliUnman* tmp = this.m_pUnman;
+            if (tmp != null)
+            {
+                // Stop runs before delete because delete frees the engine, and stop must act on a
+                // live object.
+                LibWrapper.MonCliUnman_stop(tmp);
+                LibWrapper.MonCliUnman_delete(tmp);
+            }
+            // Clearing the field turns later Stop or Dispose calls into no-ops, so the engine is
+            // never stopped or freed twice.
+            m_pUnman = null;
+        }
+
+        private void Destroy()
+        {
+            this.Stop();
+        }
+
+        public unsafe String GetProductName()
+        {
+            return new String(LibWrapper.szPRODUCT_NAME);
+        }
+
+        public unsafe String GetProductVersion()
+        {
+            return new String(LibWrapper.szPRODUCT_VERSION);
+        }        
+
+        protected virtual void Dispose(bool disposing)
+        {
+            // Only the disposing path stops the engine. A call with false leaves the native engine
+            // untouched.
+            if ( disposing )
+                Stop();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);            
+            // Cleanup is finished here, so the runtime is told not to finalize this object.
+            GC.SuppressFinalize(this);
+        }
+    }
+}
