@@ -5,13 +5,13 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using ConfigModelProviders;
+using static ConnectConfig.ConfigModelProviders;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using ConnectConfigLib;
-using ConfigModelCapture;
-using ConfigModelTransformer;
+using static ConnectConfig.ConfigModelCapture;
+using static ConnectConfig.ConfigModelTransformer;
 
 namespace ConnectConfig
 {

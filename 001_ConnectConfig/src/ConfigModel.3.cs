@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
-using Architect;
-using ConnectApi;
 
 namespace ConnectConfig
 {

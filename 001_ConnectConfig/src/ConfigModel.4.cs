@@ -11,7 +11,6 @@ namespace ConnectConfig
 	//
 	public partial class ConfigModel
 	{
-		[TypeConverter(typeof(PropertySorter))]
 		public partial class CacheHostDataFlow : ConfigModel.TreeEntry
 		{
 			//

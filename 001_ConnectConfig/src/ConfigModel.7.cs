@@ -6,16 +6,13 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
-using ConnectAPI;
-using GridProps;
 using ConnectConfigLib;
 
 namespace ConnectConfig
 {
 	public partial class ConfigModel
 	{
-        [TypeConverter(typeof(PropertySorter))]
-        public class ManagedProcess : TreeEntry
+        public partial class ManagedProcess : TreeEntry
         {
             /// <summary>
             /// The tree item name starts empty and is set later through Name, which routes through
@@ -1056,7 +1053,7 @@ namespace ConnectConfig
 
         // Default Providers
         [TypeConverter(typeof(PropertySorter))]
-        public class DefaultProviders : TreeEntry
+        public partial class DefaultProviders : TreeEntry
         {
             public override string GetTreeDescription()
             {

@@ -11,7 +11,6 @@ namespace ConnectConfig
     public partial class ConfigModelProviders
     {
         // OpenMAMA provider settings
-        [TypeConverter(typeof(PropertySorter))]
         public partial class OpenMAMAProviderBase : MAMAProviderBase
         {
             [Category("Provider")]

@@ -1,7 +1,6 @@
 using System.Xml;
 using System.ComponentModel;
 using System.Drawing.Design;
-using PGC = PropertyGridComponent;
 
 namespace ConnectConfig
 {

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
 using ConnectConfigLib;
-using ConnectConfigLibTM;
 using ConnectConfig.Properties;
 
 namespace ConnectConfig
