@@ -71,7 +71,7 @@ namespace ConnectConfig
         /// The registration calls fill the lists of available component types, which the Create*
         /// methods use as prototypes.
         /// </summary>
-        public ConfigModel(IConfigNotify notify, Control control)
+        public ConfigModel(IConfigNotify notify = null, Control control = null)
         {
             m_notify = notify;
             m_control = control;
@@ -364,7 +364,7 @@ namespace ConnectConfig
         /// <param name="userAdded">true if the item was added by the user (e.g. via the GUI).
         /// If this is true the default values are applied.</param>
         /// <returns>A new Include object</returns>
-        public Include AddInclude(bool userAdded)
+        public Include AddInclude(bool userAdded = false)
         {
             // The container must exist, and must have been announced, before the child is
             // announced under it.
