@@ -215,6 +215,10 @@ namespace ConnectConfig
 				else if (ctrlType.Name == "PropertyGridView") {
 					this.propertyGridView = ctrl;
 				}
+				// Mono has no DocComment: its description pane is a Panel docked at the bottom.
+				else if (ctrl is System.Windows.Forms.Panel && ctrl.Dock == System.Windows.Forms.DockStyle.Bottom) {
+					this.docComment = ctrl;
+				}
 			}
 		}
 
@@ -225,6 +229,8 @@ namespace ConnectConfig
 			set {
 				// The pane grows upward by dy while the grid view shrinks by dy. The change is
 				// applied only if the pane's top stays below the grid view's top.
+				// Under Mono the docked pane is sized alone and the dock layout places the rest.
+				if (propertyGridView == null) { docComment.Height = value; return; }
 				int dy = value - docComment.Height;
 				if (docComment.Top - dy > propertyGridView.Top) {
 					docComment.Height = value;
