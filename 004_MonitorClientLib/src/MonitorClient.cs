@@ -37,6 +37,86 @@ namespace MonitorClientLib
         ISink m_sink;
         unsafe MonCliUnman* m_pUnman;
 
+        /// <summary>
+        /// Creates the native engine for the server's named instance. Its callbacks arrive on the
+        /// engine's own thread through sink, and later through the sink given to SetViewSink.
+        /// </summary>
+        public unsafe MonitorClient(String instanceName, ISink sink, bool logProto)
+        {
+            m_strInstName = instanceName;
+            m_sink = sink;
+            m_pUnman = LibWrapper.MonCliUnman_new(instanceName, sink, logProto);
+        }
+
+        public unsafe void Start()
+        {
+            LibWrapper.MonCliUnman_start(m_pUnman);
+        }
+
+        public unsafe bool Connected
+        {
+            get { return LibWrapper.MonCliUnman_isConnected(m_pUnman); }
+        }
+
+        public unsafe String GetAppDataDirectory()
+        {
+            return new String(LibWrapper.MonCliUnman_getAppDataDirectory(m_pUnman));
+        }
+
+        public unsafe String GetResHomeDirectory()
+        {
+            return new String(LibWrapper.MonCliUnman_getResHomeDirectory(m_pUnman));
+        }
+
+        public unsafe void SetViewSink(ISinkView sinkView)
+        {
+            LibWrapper.MonCliUnman_setViewSink(m_pUnman, sinkView);
+        }
+
+        public unsafe void RequestProviders(Domain domain)
+        {
+            LibWrapper.MonCliUnman_requestProviders(m_pUnman, domain);
+        }
+
+        public unsafe void RequestGroups(Domain domain, String provider)
+        {
+            LibWrapper.MonCliUnman_requestGroups(m_pUnman, domain, provider);
+        }
+
+        /// <summary>
+        /// Asks for the records of a group matching filter, from startPosition on. The answer
+        /// comes back in pages through ISinkView.OnRecords; records added or dropped later come
+        /// through OnAddRecord and OnDropRecord until CloseRecordRequest.
+        /// </summary>
+        public unsafe void RequestRecords(Domain domain, String provider, String group, String filter, uint startPosition)
+        {
+            LibWrapper.MonCliUnman_requestRecords(m_pUnman, domain, provider, group, filter, startPosition);
+        }
+
+        public unsafe void CloseRecordRequest(Domain domain, String provider, String group, String filter)
+        {
+            LibWrapper.MonCliUnman_closeRecordRequest(m_pUnman, domain, provider, group, filter);
+        }
+
+        public unsafe void SubscribeRecord(Domain domain, String provider, String group, String record, bool subscribe)
+        {
+            LibWrapper.MonCliUnman_subscribeRecord(m_pUnman, domain, provider, group, record, subscribe);
+        }
+
+        public unsafe void CreateRecord(Domain domain, String provider, String group, String record, String field)
+        {
+            LibWrapper.MonCliUnman_createRecord(m_pUnman, domain, provider, group, record, field);
+        }
+
+        /// <summary>
+        /// Answers ISink.OnCredentialRequest with what the user entered; provclass, provider and id
+        /// are those of the request.
+        /// </summary>
+        public unsafe void CredentialResponse(String provclass, String provider, String id, String username, String password)
+        {
+            LibWrapper.MonCliUnman_credentialResponse(m_pUnman, provclass, provider, id, username, password);
+        }
+
 
         /// <summary>
         /// Stops and frees the native engine if one is held. Once it has been freed, further calls
