@@ -24,7 +24,7 @@ namespace ConnectMonitor
 		string m_requestedGroup;
 		string m_requestedFilter;
 		string m_requestedRecord;
-		Domain m_lastSelectedDomain = Domain.Invalid;
+		Domain m_lastSelectedDomain = Domain.Subscription;
 		string m_lastSelectedProvider;
 		string m_lastSelectedGroup;
 		string m_lastSelectedRecord;
