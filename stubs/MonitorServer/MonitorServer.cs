@@ -373,6 +373,10 @@ namespace MonitorServer
                     return;
                 }
                 Client c = new Client(tcp);
+                lock (m_lock)
+                {
+                    m_clients.Add(c);
+                }
                 Thread t = new Thread(() => ClientLoop(c));
                 t.IsBackground = true;
                 t.Start();
@@ -486,7 +490,6 @@ namespace MonitorServer
             switch (f[0])
             {
             case "HELLO":
-                m_clients.Add(c);
                 foreach (StatusItem s in m_data.status)
                 {
                     c.Send("STATUS", s.id.ToString(), s.parent.ToString(), s.name, s.value, s.ind, "1");
