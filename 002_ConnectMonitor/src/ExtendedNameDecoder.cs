@@ -4,15 +4,15 @@ using System.Collections.Generic;
 namespace ConnectMonitor
 {
     /// <summary>
-    /// An extended record name is the record name followed by options, each after a '|':
-    /// "IBM.N|SRC=XNYS|DEPTH=5". The record viewer lists it as "IBM.N (SRC=XNYS, DEPTH=5)", and a
+    /// An extended record name is the record name followed by options, each after a ';':
+    /// "IBM.N;SRC=XNYS;DEPTH=5". The record viewer lists it as "IBM.N (SRC=XNYS, DEPTH=5)", and a
     /// field dragged into Excel names record "IBM.N" with the options " SRC:XNYS DEPTH:5" after
     /// PROV: and GROUP:. With forExcel the record name and option values have their quotes
     /// doubled, since the formula holds them in string literals.
     /// </summary>
     class ExtendedNameDecoder
     {
-        const char c_optionSeparator = '|';
+        const char c_optionSeparator = ';';
 
         public ExtendedNameDecoder(string name, bool forExcel)
         {
