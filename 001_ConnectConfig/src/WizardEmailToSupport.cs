@@ -25,7 +25,7 @@ namespace ConnectConfig
             InitializeComponent();
             m_filename = Utils.BuildClientXMLFilename();
 
-            Type officeType = Type.GetTypeFromProgID("Outlook.Application");
+            Type officeType = GetOutlookType();
             if (officeType != null)
             {
                 butSaveEmail.Text = "Email";
@@ -37,6 +37,22 @@ namespace ConnectConfig
         }
 
         #region Common Private Functions
+
+        /// <summary>
+        /// Null when no mail program is registered. Where there is no COM (Mono),
+        /// GetTypeFromProgID throws NotImplementedException, which means the same.
+        /// </summary>
+        private static Type GetOutlookType()
+        {
+            try
+            {
+                return Type.GetTypeFromProgID("Outlook.Application");
+            }
+            catch (NotImplementedException)
+            {
+                return null;
+            }
+        }
 
         private void ComposeOutlookEmail()
         {
@@ -195,7 +211,7 @@ namespace ConnectConfig
         /// </summary>
         private void UpdateControls()
         {
-            Type officeType = Type.GetTypeFromProgID("Outlook.Application");
+            Type officeType = GetOutlookType();
             if (officeType != null)
             {
                 if (radioButtonEmail.InvokeRequired)
