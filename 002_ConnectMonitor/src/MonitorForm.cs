@@ -792,8 +792,9 @@ namespace ConnectMonitor
         void PositionStatusTree()
         {
             // Resize the tree inside panel 1 (probably not in the most efficient way)
-            int width = m_infoSplitter.Panel1.Width;
-            int height = m_infoSplitter.Panel1.Height;
+            // Size, not Width/Height: Mono's SplitterPanel reports those as 0 while its tab is hidden.
+            int width = m_infoSplitter.Panel1.Size.Width;
+            int height = m_infoSplitter.Panel1.Size.Height;
             // The tree is kept one scaled pixel smaller than its panel in each direction.
             m_statusTree.Width = (int)(width - 1.0 * XScaleFactor);
             m_statusTree.Height = (int)(height - 1.0 * YScaleFactor);
@@ -802,8 +803,8 @@ namespace ConnectMonitor
         private void m_infoSplitter_Panel2_Resize(object sender, System.EventArgs e)
         {
             // Resize the list view inside panel 2
-            int width = m_infoSplitter.Panel2.Width;
-            int height = m_infoSplitter.Panel2.Height;
+            int width = m_infoSplitter.Panel2.Size.Width;
+            int height = m_infoSplitter.Panel2.Size.Height;
             m_infoView.Width = (int)(width - 1.0 * XScaleFactor);
             m_infoView.Height = (int)(height - 1.0 * YScaleFactor);
         }

@@ -244,6 +244,8 @@ namespace Tests.ConnectMonitor
                 Click(m_form, "OnDoubleClickEvent");
                 Assert.StartsWith("Feed FEED2", tree.SelectedNode.Text);
                 Assert.Equal(0, Get<TabControl>(m_form, "m_tabControl").SelectedIndex);
+                // Laid out while its tab was hidden, the tree still fills its panel.
+                Assert.Equal(Get<SplitContainer>(m_form, "m_infoSplitter").Panel1.Size.Height - 1, tree.Height);
 
                 // Suppressed on "Connect Server", its child FEED2 notifies no more; other nodes still do.
                 tree.SelectedNode = Node(tree, "Connect Server");
