@@ -932,6 +932,14 @@ namespace ConnectMonitor
                 }
                 else if (show)
                 {
+                    // Mono's NotifyIcon makes the balloon a window of the calling thread, which
+                    // must be the UI thread for it to be drawn and closed.
+                    if (InvokeRequired)
+                    {
+                        BeginInvoke(new MethodInvoker(() => Notify(id, balloonTitle, message, ind, show)));
+                        return;
+                    }
+
                     // Save the ID of the notification
                     m_lastNotificationId = id;
 

@@ -60,6 +60,10 @@ namespace Tests.ConnectMonitor
                 m_server.Kill();
             }
             Registry.CurrentUser.DeleteSubKeyTree(ConfigKey, false);
+            if (Directory.Exists(m_appData))
+            {
+                Directory.Delete(m_appData, true);
+            }
         }
 
         // --- helpers ---
@@ -289,6 +293,10 @@ namespace Tests.ConnectMonitor
                 NotifyIcon tray = Get<NotifyIcon>(m_form, "m_notifyIcon");
                 PumpUntil(() => tray.BalloonTipText == "Licence expires");
                 Assert.Null(Toast("Licence expires"));
+                // Mono draws the balloon only as a window of the UI thread.
+                Form balloon = null;
+                PumpUntil(() => (balloon = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "BalloonWindow")) != null);
+                Assert.False(balloon.InvokeRequired);
 
                 // The next start reads them back.
                 Call(m_form, "Exit");

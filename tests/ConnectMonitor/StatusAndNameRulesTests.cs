@@ -79,6 +79,7 @@ namespace Tests.ConnectMonitor
             third.Init(dir);
             third.Update(new Status.NodeUpdate(1, 0, "Server", "", Indication.OK, true));
             Assert.False(third.IsNotifySuppressed(1));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
