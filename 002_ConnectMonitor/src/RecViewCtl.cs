@@ -256,13 +256,16 @@ namespace ConnectMonitor
 
 		void Domain_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			DomainChanged();
+			if (((RadioButton)sender).Checked)
+			{
+				DomainChanged();
+			}
 		}
 
 		/// <summary>
-		/// CheckedChanged fires for both the radio button losing the check and the one gaining it,
-		/// so this can run twice per switch; each run clears providers first. Only Subscription and
-		/// List Subscription enable Add record.
+		/// CheckedChanged fires for both the radio button losing the check and the one gaining it;
+		/// only the one gaining it runs this, so one switch sends one request (two would page their
+		/// answers into the list twice). Only Subscription and List Subscription enable Add record.
 		/// </summary>
 		void DomainChanged()
 		{

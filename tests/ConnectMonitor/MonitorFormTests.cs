@@ -413,6 +413,13 @@ namespace Tests.ConnectMonitor
                 Assert.Equal(new[] { "Date", "CLOSE", "VOLUME" }, data.Columns.Cast<ColumnHeader>().Select(c => c.Text));
                 Assert.Equal(new[] { "2024-01-03", "158.90", "3900000" }, data.Items[1].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                 Assert.Equal("", data.Items[2].SubItems[2].Text);
+
+                // Back on Subscription, the switch pages each record into the list once.
+                View<RadioButton>("m_radSub").Checked = true;
+                PumpUntil(() => Records().Length >= 7);
+                Stopwatch settle = Stopwatch.StartNew();
+                PumpUntil(() => settle.ElapsedMilliseconds > 500);
+                Assert.Equal(7, Records().Length);
             });
         }
 
