@@ -261,6 +261,22 @@ namespace Tests.ConnectMonitor
             });
         }
 
+        [Fact]
+        public void WaitNotificationStaysUntilTheServerEndsIt()
+        {
+            OnUiThread(() =>
+            {
+                Open(-1);
+                Type("notify 4 | Session | Reconnecting | Wait | yes | no");
+                PumpUntil(() => Toast("Reconnecting") != null);
+                Stopwatch waited = Stopwatch.StartNew();
+                PumpUntil(() => waited.ElapsedMilliseconds > 7000);   // past an ordinary toast's time
+                Assert.NotNull(Toast("Reconnecting"));
+                Type("notify 4 | Session | Reconnected | Wait | no | no");
+                PumpUntil(() => Toast("Reconnecting") == null);
+            });
+        }
+
         // --- job 3 ---
 
         [Fact]
