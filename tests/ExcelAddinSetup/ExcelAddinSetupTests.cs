@@ -61,6 +61,7 @@ namespace Tests.ExcelAddinSetup {
                f.Close();
             }
          };
+         owner.Disposed += ( s, e ) => timer.Dispose();
          timer.Start();
       }
 
