@@ -373,7 +373,9 @@ namespace ConnectConfig
 
                     UpdateProgress();
                     //file path is relative to zip( does not contain MDXConnect_UserLogs_20210625094344 at top level)
-                    archive.CreateEntryFromFile(file, file.Replace(temppath, "").TrimStart(@"\".ToCharArray()), CompressionLevel.Optimal);
+                    // Either separator is trimmed: off Windows the path goes on with '/', and a
+                    // leading '/' would make the entry name absolute.
+                    archive.CreateEntryFromFile(file, file.Replace(temppath, "").TrimStart(@"\/".ToCharArray()), CompressionLevel.Optimal);
                 }
 
                 // CreateEntryFromFile has already read each file, so the copies can be deleted

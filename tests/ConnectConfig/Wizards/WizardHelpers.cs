@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ConnectConfig;
+
+namespace Tests.ConnectConfig.Wizards
+{
+    /// <summary>
+    /// A fresh copy of ClientDir (client.xml, its include feeds\client_feeds.xml with rfa.cfg, the
+    /// client_*.xml beside it, logs\) named by CONNECT_CLIENT_USER_DIR, the setting Connect reads.
+    /// </summary>
+    sealed class ClientFolder : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "cc-wizards-" + Guid.NewGuid());
+        readonly string m_old = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
+
+        public ClientFolder([CallerFilePath] string source = "")
+        {
+            Copy(Path.Combine(Path.GetDirectoryName(source), "ClientDir"), Dir);
+            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", Dir);
+        }
+
+        static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+
+        public string Config(string name)
+        {
+            return Path.Combine(Dir, "config", name);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_old);
+            Directory.Delete(Dir, true);
+        }
+    }
+
+    /// <summary>
+    /// Closes every message box that opens while it lives and keeps its text.
+    /// </summary>
+    sealed class MessageBoxes : IDisposable
+    {
+        public readonly List<string> Texts = new List<string>();
+        readonly Timer m_timer = new Timer { Interval = 100 };
+
+        public MessageBoxes()
+        {
+            m_timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    Texts.Add(Drive.Field<string>(box, "msgbox_text"));
+                    box.Close();
+                }
+            };
+            m_timer.Start();
+        }
+
+        public void Dispose()
+        {
+            m_timer.Dispose();
+        }
+    }
+
+    static class Drive
+    {
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        public static void Click(ConfigForm form, string menuItem)
+        {
+            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+        }
+
+        // Runs act once on the first visible T that opens (the modal dialog the caller waits on).
+        public static void WhenOpen<T>(Action<T> act, Func<T, bool> match = null) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (match == null || match(x)));
+                if (f != null)
+                {
+                    timer.Dispose();
+                    act(f);
+                }
+            };
+            timer.Start();
+        }
+
+        public static string SelectedNode(ConfigForm form)
+        {
+            return Field<TreeView>(form, "m_tree").SelectedNode.Text;
+        }
+
+        public static string OpenFile(ConfigForm form)
+        {
+            return Field<string>(form, "m_filename");
+        }
+
+        public static XElement Provider(string file, string name)
+        {
+            return XDocument.Load(file).Descendants("Provider").Single(p => (string)p.Attribute("name") == name);
+        }
+
+        public static XElement Props(string file, string name)
+        {
+            return Provider(file, name).Element("ProviderConfig").Element("Properties");
+        }
+
+        public static string[] Includes(string file)
+        {
+            return XDocument.Load(file).Root.Elements("Include").Select(i => (string)i.Attribute("file")).ToArray();
+        }
+    }
+}
