@@ -595,7 +595,7 @@ namespace ConnectConfig
             if (m_captures == null)
             {
                 m_captures = new Captures(this);
-                m_notify.OnItemAdded(m_captures, m_configRoot);
+                NotifyAdded(m_captures, m_configRoot);
             }
 
             return m_captures;
@@ -606,7 +606,7 @@ namespace ConnectConfig
             if (m_transformers == null)
             {
                 m_transformers = new Transformers(this);
-                m_notify.OnItemAdded(m_transformers, m_configRoot);
+                NotifyAdded(m_transformers, m_configRoot);
             }
 
             return m_transformers;
@@ -698,7 +698,7 @@ namespace ConnectConfig
             }
 
             m_captureDict.Add(cap.ItemName, cap);
-            m_notify.OnItemAdded(cap, m_captures);
+            NotifyAdded(cap, m_captures);
 
             return true;
         }
@@ -720,7 +720,7 @@ namespace ConnectConfig
             }
 
             m_transformerDict.Add(item.ItemName, item);
-            m_notify.OnItemAdded(item, m_transformers);
+            NotifyAdded(item, m_transformers);
 
             return true;
         }

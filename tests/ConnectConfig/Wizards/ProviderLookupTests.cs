@@ -59,6 +59,17 @@ namespace Tests.ConnectConfig.Wizards
         }
 
         [Fact]
+        public void FilesHoldingCapturesAndTransformersAreSearchedToo()
+        {
+            string client = m_client.Config("client.xml");
+            File.WriteAllText(client, File.ReadAllText(client).Replace("</Config>",
+                "  <Captures><Capture class=\"Sim\" name=\"Cap\" enable=\"1\" /></Captures>\n" +
+                "  <Transformers><Transformer class=\"Sim\" name=\"Tr\" enable=\"1\" /></Transformers>\n</Config>"));
+            Assert.True(Find(new[] { "RFA-OMM" }, "OMM").Item3);
+            Assert.Empty(m_boxes.Texts);
+        }
+
+        [Fact]
         public void NameOfAnotherClassStopsTheSearchWithoutAProvider()
         {
             Tuple<bool, string, bool> found = Find(new[] { "Bloomberg" }, "OMM");
