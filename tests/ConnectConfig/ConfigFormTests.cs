@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ConnectConfig;
+using ConnectConfigLib;
+using Xunit;
+
+namespace Tests.ConnectConfig
+{
+    /// <summary>
+    /// ConfigForm's jobs, each driven through its menu items and the dialogs they open, on files in
+    /// a client folder named by CONNECT_CLIENT_USER_DIR.
+    /// </summary>
+    [Collection("Registry")]
+    public class ConfigFormTests : IDisposable
+    {
+        readonly string m_clientDir = Path.Combine(Path.GetTempPath(), "cc-form-" + Guid.NewGuid());
+        readonly string m_oldClientDir = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
+
+        const string ClientXml =
+            "<Config>\n" +
+            "  <Logging level=\"Message\" />\n" +
+            "  <Providers>\n" +
+            "    <Provider class=\"InterConnect\" name=\"Server\" enable=\"1\"><ProviderConfig><Properties address=\"127.0.0.1:8555\" username=\"alice\" /></ProviderConfig></Provider>\n" +
+            "  </Providers>\n" +
+            "  <Include file=\"extra\\client_extra.xml\" />\n" +
+            "</Config>\n";
+
+        const string ExtraXml = "<Config><SupportInfo file=\"SupportInfo.txt\" /></Config>\n";
+
+        static string Here([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
+
+        public ConfigFormTests()
+        {
+            string stub = Path.Combine(Path.GetDirectoryName(typeof(ConfigForm).Assembly.Location), "libwin32stub.so");
+            if (!File.Exists(stub))
+            {
+                File.Copy(Path.Combine(Here(), "..", "..", "001_ConnectConfig", "bin", "Debug", "libwin32stub.so"), stub);
+            }
+            Directory.CreateDirectory(Path.Combine(m_clientDir, "config", "extra"));
+            File.WriteAllText(ConfigFile("client.xml"), ClientXml);
+            File.WriteAllText(ConfigFile(Path.Combine("extra", "client_extra.xml")), ExtraXml);
+            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_clientDir);
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                f.Dispose();
+            }
+            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_oldClientDir);
+            Directory.Delete(m_clientDir, true);
+        }
+
+        string ConfigFile(string name)
+        {
+            return Path.Combine(m_clientDir, "config", name);
+        }
+
+        static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        static void Call(object form, string method, params object[] args)
+        {
+            form.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Single(m => m.Name == method && m.GetParameters().Length == args.Length && (args.Length == 0 || args[0] == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(args[0])))
+                .Invoke(form, args);
+        }
+
+        static void Click(ConfigForm form, string menuItem)
+        {
+            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+        }
+
+        static TreeView Tree(ConfigForm form)
+        {
+            return Field<TreeView>(form, "m_tree");
+        }
+
+        static List<string> Nodes(ConfigForm form)
+        {
+            var result = new List<string>();
+            Action<TreeNodeCollection> walk = null;
+            walk = nodes => { foreach (TreeNode n in nodes) { result.Add(n.Text); walk(n.Nodes); } };
+            walk(Tree(form).Nodes);
+            return result;
+        }
+
+        // Runs act once on the first visible form that matches (a modal dialog the code under test
+        // is waiting on).
+        static void WhenOpen(Func<Form, bool> match, Action<Form> act)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
+                if (f != null)
+                {
+                    timer.Dispose();
+                    act(f);
+                }
+            };
+            timer.Start();
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        // Answers the next message box with the button of that text, keeping its text.
+        static void AnswerMessageBox(string button, List<string> texts = null)
+        {
+            WhenOpen(f => f.GetType().Name == "MessageBoxForm", box =>
+            {
+                if (texts != null)
+                {
+                    texts.Add(Field<string>(box, "msgbox_text"));
+                }
+                All(box).OfType<Button>().Single(b => b.Text == button).PerformClick();
+            });
+        }
+
+        // Mono's file dialog: types the file name and presses its Open/Save button; gives back the
+        // folder the dialog started in.
+        static void AnswerFileDialog(string fileName, Action<string> startDir = null)
+        {
+            WhenOpen(f => f.GetType().Name != "ConfigForm" && All(f).OfType<ComboBox>().Any() && All(f).OfType<Button>().Any(b => b.Text == "Open" || b.Text == "Save"), dlg =>
+            {
+                if (startDir != null)
+                {
+                    startDir(All(dlg).OfType<ComboBox>().First().Text);
+                }
+                All(dlg).OfType<ComboBox>().Single(c => c.Name == "fileNameComboBox" || c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                All(dlg).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            });
+        }
+
+        static void SelectNode(ConfigForm form, string text)
+        {
+            Call(form, "Select", text);
+        }
+
+        static ConfigModel.TreeEntry Selected(ConfigForm form)
+        {
+            return (ConfigModel.TreeEntry)Tree(form).SelectedNode.Tag;
+        }
+
+        [Fact]
+        public void Job1_NoArgumentOpensAnEmptyConfigurationAndAFileOpensAsATree()
+        {
+            using (ConfigForm empty = new ConfigForm())
+            using (ConfigForm form = new ConfigForm(ConfigFile("client.xml")))
+            {
+                Assert.Equal(new[] { "ConnectConfig" }, Nodes(empty));
+                Assert.StartsWith("Untitled - ", empty.Text);
+                Assert.Equal(new[] { "ConnectConfig", "Logging", "Providers", "Server (InterConnect)", "Includes", "extra\\client_extra.xml" }, Nodes(form));
+                Assert.StartsWith(ConfigFile("client.xml") + " - ", form.Text);
+            }
+        }
+
+        [Fact]
+        public void Job2_OpenFromTheClientFolderDragAndDropAndRecentFiles()
+        {
+            using (ConfigForm form = new ConfigForm())
+            {
+                form.Show();
+                string startDir = null;
+                AnswerFileDialog(ConfigFile("client.xml"), d => startDir = d);
+                Click(form, "openToolStripMenuItem");
+                Assert.Equal("config", startDir);
+                Assert.Contains("Server (InterConnect)", Nodes(form));
+
+                // a dropped .xml replaces the document, others open in new windows
+                string extra = ConfigFile(Path.Combine("extra", "client_extra.xml"));
+                var data = new DataObject(DataFormats.FileDrop, new[] { extra, ConfigFile("client.xml"), ConfigFile("notes.txt") });
+                Call(form, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Equal(new[] { "ConnectConfig", "SupportInfo" }, Nodes(form));
+                Assert.Single(Application.OpenForms.OfType<ConfigForm>().Where(f => f != form && f.Text.StartsWith(ConfigFile("client.xml"))));
+
+                // the most recent file is the first item after the menu's own items
+                ToolStripMenuItem fileMenu = Field<ToolStripMenuItem>(form, "fileToolStripMenuItem");
+                ToolStripItem recent = fileMenu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text.Contains("client.xml"));
+                recent.PerformClick();
+                Assert.Contains("Server (InterConnect)", Nodes(form));
+            }
+        }
+
+        [Fact]
+        public void Job2_SaveAndSaveAsWriteXmlWithDatedBackupsAndClosingAsksAboutChanges()
+        {
+            using (ConfigForm form = new ConfigForm(ConfigFile("client.xml")))
+            {
+                form.Show();
+                Click(form, "licenceToolStripMenuItem");
+                Click(form, "saveToolStripMenuItem");
+                Assert.NotNull(XDocument.Load(ConfigFile("client.xml")).Root.Element("Licence"));
+                string backup = Directory.GetFiles(ConfigFile(""), "client-*.xml.bak").Single();
+                Assert.Null(XDocument.Load(backup).Root.Element("Licence"));
+
+                // Mono's save dialog starts in the desktop folder and refuses to save while it is missing.
+                Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Desktop"));
+                AnswerFileDialog(ConfigFile("copy.xml"));
+                Click(form, "saveAsToolStripMenuItem");
+                Assert.NotNull(XDocument.Load(ConfigFile("copy.xml")).Root.Element("Licence"));
+                Assert.StartsWith(ConfigFile("copy.xml"), form.Text);
+
+                Click(form, "auditingToolStripMenuItem");
+                var asked = new List<string>();
+                AnswerMessageBox("Cancel", asked);
+                form.Close();
+                Assert.True(form.Visible);
+                Assert.Equal("You have unsaved changes (to 'copy.xml'). Would you like to save them?", asked.Single());
+                AnswerMessageBox("No");
+                form.Close();
+                Assert.False(form.Visible);
+                Assert.Null(XDocument.Load(ConfigFile("copy.xml")).Root.Element("Auditing"));
+            }
+        }
+
+        [Fact]
+        public void Job3_EachEditMenuItemAddsItsSectionAndRemoveTakesItAway()
+        {
+            using (ConfigForm form = new ConfigForm())
+            {
+                form.Show();
+                string[] items = { "licenceToolStripMenuItem", "loggingToolStripMenuItem", "auditingToolStripMenuItem",
+                    "supportInfoToolStripMenuItem", "cacheConfigToolStripMenuItem", "excelConfigToolStripMenuItem",
+                    "defaultProvidersToolStripMenuItem", "profileToolStripMenuItem", "includeToolStripMenuItem",
+                    "addCopyDirectoryToolStripMenuItem", "addHTTPGetFilesToolStripMenuItem", "cacheHostToolStripMenuItem",
+                    "cacheHostDataFlowToolStripMenuItem", "webSocketsConnectorToolStripMenuItem",
+                    "jSONOverWebSocketConnectorToolStripMenuItem", "addDataCollectorToolStripMenuItem",
+                    "fIXConnectorToolStripMenuItem", "tREPConnectorToolStripMenuItem", "addManagedProcessToolStripMenuItem",
+                    "addEnvironmentVariableToolStripMenuItem" };
+                var added = new List<string>();
+                foreach (string item in items)
+                {
+                    Click(form, item);
+                    added.Add(Selected(form).GetType().Name);
+                }
+                Assert.Equal(new[] { "Licence", "Logging", "Auditing", "SupportInfo", "CacheConfig", "ExcelConfig",
+                    "DefaultProviders", "Profile", "Include", "CopyDirectory", "HTTPGetFiles", "CacheHost", "CacheHostDataFlow",
+                    "WSConnector", "WSJConnector", "DataCollector", "FIXConnector", "TREPConnector", "ManagedProcess", "EnvVar" }, added);
+
+                SelectNode(form, "Licence");
+                AnswerMessageBox("Yes");
+                Call(form, "OnRemoveItem", null, EventArgs.Empty);
+                Assert.DoesNotContain("Licence", Nodes(form));
+                Assert.Contains("Logging", Nodes(form));
+            }
+        }
+
+        [Fact]
+        public void Job4_AddedProviderCaptureAndTransformerAreEditedAndTheirSecretsStoredEncrypted()
+        {
+            using (ConfigForm form = new ConfigForm(ConfigFile("client.xml")))
+            {
+                form.Show();
+                Func<string, Action<Form>> choose = (name) => dlg =>
+                {
+                    ListView list = (ListView)dlg.Controls.Find("listTypes", true).Single();
+                    (name == null ? list.Items[0] : list.Items.Cast<ListViewItem>().Single(i => i.Text == name)).Selected = true;
+                    ((Button)dlg.Controls.Find("butOK", true).Single()).PerformClick();
+                };
+                WhenOpen(f => f is AddProviderDlg, choose("InterConnect"));
+                Click(form, "providerToolStripMenuItem");
+                var prov = (ConfigModelProviders.InterConnectProvider)Selected(form);
+                PropertyGrid grid = Field<PropertyGrid>(form, "m_propGrid");
+                Assert.Same(prov, grid.SelectedObject);
+                prov.Passkey = "pk-123";
+                prov.HTTPProxyServer = "127.0.0.1";
+                prov.HTTPProxyServerPassword = "proxy-pw";
+
+                WhenOpen(f => f is AddProviderDlg, choose(null));
+                Click(form, "addCaptureToolStripMenuItem");
+                Assert.IsAssignableFrom<ConfigModelCapture.Capture>(Selected(form));
+                WhenOpen(f => f is AddProviderDlg, choose(null));
+                Click(form, "addTransformationInterfaceToolStripMenuItem");
+                Assert.IsAssignableFrom<ConfigModelTransformer.Transformer>(Selected(form));
+
+                Click(form, "saveToolStripMenuItem");
+                string xml = File.ReadAllText(ConfigFile("client.xml"));
+                Assert.DoesNotContain("pk-123", xml);
+                Assert.DoesNotContain("proxy-pw", xml);
+                XElement props = XDocument.Parse(xml).Descendants("Provider").Single(p => (string)p.Attribute("name") == "InterConnect").Descendants("Properties").First();
+                Assert.StartsWith("{AES1}", (string)props.Attribute("passkey"));
+
+                using (ConfigForm reread = new ConfigForm(ConfigFile("client.xml")))
+                {
+                    SelectNode(reread, "InterConnect (InterConnect)");
+                    var back = (ConfigModelProviders.InterConnectProvider)Selected(reread);
+                    Assert.Equal(new[] { "pk-123", "proxy-pw" }, new[] { back.Passkey, back.HTTPProxyServerPassword });
+                }
+            }
+        }
+
+        [Fact]
+        public void Job5_AnIncludeOpensItsFileInANewWindow()
+        {
+            using (ConfigForm form = new ConfigForm(ConfigFile("client.xml")))
+            {
+                form.Show();
+                SelectNode(form, "extra\\client_extra.xml");
+                Call(form, "OnOpenInclude", null, EventArgs.Empty);
+                ConfigForm sub = Application.OpenForms.OfType<ConfigForm>().Single(f => f != form);
+                Assert.StartsWith(Connect.FindRelativeConfig(ConfigFile("client.xml"), "extra\\client_extra.xml") + " - ", sub.Text);
+                Assert.Equal(new[] { "ConnectConfig", "SupportInfo" }, Nodes(sub));
+            }
+        }
+
+        [Fact]
+        public void Job6_OptionsAreKeptForTheNextWindow()
+        {
+            bool advanced = PropertySorter.Advanced;
+            string editor = PGExternalFileEditor.TextEditor;
+            try
+            {
+                string chosen = ConfigFile("client.xml");
+                using (ConfigForm form = new ConfigForm())
+                {
+                    form.Show();
+                    Click(form, "advancedOptionsToolStripMenuItem");
+                    AnswerFileDialog(chosen);
+                    Click(form, "chooseTextEditorToolStripMenuItem");
+                }
+                PropertySorter.Advanced = advanced;
+                PGExternalFileEditor.TextEditor = "other";
+                using (ConfigForm next = new ConfigForm())
+                {
+                    Assert.Equal(!advanced, Field<ToolStripMenuItem>(next, "advancedOptionsToolStripMenuItem").Checked);
+                    Assert.Equal(!advanced, PropertySorter.Advanced);
+                    Assert.Equal(chosen, PGExternalFileEditor.TextEditor);
+                    Click(next, "advancedOptionsToolStripMenuItem");
+                }
+            }
+            finally
+            {
+                PropertySorter.Advanced = advanced;
+                PGExternalFileEditor.TextEditor = editor;
+            }
+        }
+    }
+}
