@@ -1264,7 +1264,7 @@ namespace ConnectConfig
 
                 WriteXml(w);
 
-                w.WriteEndElement();
+                w.WriteFullEndElement(); // "<Config />" would not load again (LoadFile reads an end tag)
                 w.WriteEndDocument();
             }
             finally

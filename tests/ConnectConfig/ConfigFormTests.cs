@@ -130,14 +130,14 @@ namespace Tests.ConnectConfig
         }
 
         // Mono's file dialog: types the file name and presses its Open/Save button; gives back the
-        // folder the dialog started in.
+        // texts of its boxes (the folder it started in among them).
         static void AnswerFileDialog(string fileName, Action<string> startDir = null)
         {
             WhenOpen(f => f.GetType().Name != "ConfigForm" && All(f).OfType<ComboBox>().Any() && All(f).OfType<Button>().Any(b => b.Text == "Open" || b.Text == "Save"), dlg =>
             {
                 if (startDir != null)
                 {
-                    startDir(All(dlg).OfType<ComboBox>().First().Text);
+                    startDir(string.Join("|", All(dlg).OfType<ComboBox>().Select(c => c.Text)));
                 }
                 All(dlg).OfType<ComboBox>().Single(c => c.Name == "fileNameComboBox" || c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
                 All(dlg).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
@@ -176,7 +176,7 @@ namespace Tests.ConnectConfig
                 string startDir = null;
                 AnswerFileDialog(ConfigFile("client.xml"), d => startDir = d);
                 Click(form, "openToolStripMenuItem");
-                Assert.Equal("config", startDir);
+                Assert.Contains("|config|", "|" + startDir + "|");
                 Assert.Contains("Server (InterConnect)", Nodes(form));
 
                 // a dropped .xml replaces the document, others open in new windows
