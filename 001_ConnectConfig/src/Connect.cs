@@ -68,7 +68,7 @@ namespace ConnectConfigLib
                 var listener = new TextWriterTraceListener(Path.Combine(logDir, "ConnectConfig.log"), "ConnectConfigLog");
                 Trace.Listeners.Add(listener);
                 Trace.AutoFlush = true;
-                Trace.WriteLine(string.Format("{0:u} ConnectConfig {1} started", DateTime.Now, Assembly.GetExecutingAssembly().GetName().Version));
+                Trace.WriteLine(string.Format("{0:u} ConnectConfig {1} started", DateTime.UtcNow, Assembly.GetExecutingAssembly().GetName().Version));
             }
             catch (Exception ex)
             {
