@@ -36,16 +36,9 @@ namespace Tests.ConnectConfig
             "  </Providers>\n" +
             "</Config>\n";
 
-        static string Here([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
 
         public ConfigFormDialogsTests()
         {
-            // In this process ConnectConfig.exe's dllmap looks for the shell32 stand-in beside it.
-            string stub = Path.Combine(Path.GetDirectoryName(typeof(ConfigForm).Assembly.Location), "libwin32stub.so");
-            if (!File.Exists(stub))
-            {
-                File.Copy(Path.Combine(Here(), "..", "..", "001_ConnectConfig", "bin", "Debug", "libwin32stub.so"), stub);
-            }
             Directory.CreateDirectory(Path.Combine(m_clientDir, "config"));
             File.WriteAllText(ConfigFile("client.xml"), ClientXml);
             File.WriteAllText(ConfigFile("client_bloomberg.xml"), BloombergXml);

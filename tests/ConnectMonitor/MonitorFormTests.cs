@@ -34,12 +34,6 @@ namespace Tests.ConnectMonitor
 
         public MonitorFormTests()
         {
-            // In this process ConnectMonitor.exe's dllmap looks for the user32 stand-in beside it.
-            string stub = Path.Combine(Path.GetDirectoryName(typeof(MonitorForm).Assembly.Location), "libwin32stub.so");
-            if (!File.Exists(stub))
-            {
-                File.Copy(Path.Combine(MonitorBin, "libwin32stub.so"), stub);
-            }
             Registry.CurrentUser.DeleteSubKeyTree(ConfigKey, false);
 
             string exe = Path.Combine(Here(), "..", "..", "stubs", "MonitorServer", "bin", "Debug", "MonitorServer.exe");

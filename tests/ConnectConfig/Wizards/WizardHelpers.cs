@@ -19,19 +19,6 @@ namespace Tests.ConnectConfig.Wizards
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "cc-wizards-" + Guid.NewGuid());
         readonly string m_old = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
 
-        // xunit's shadow copy takes ConnectConfig.exe away from libwin32stub.so, the stand-in its
-        // dllmap names for user32.dll (the wizards' SendMessage): put a copy beside it.
-        static ClientFolder()
-        {
-            Assembly program = typeof(ConfigForm).Assembly;
-            string from = Path.Combine(Path.GetDirectoryName(new Uri(program.CodeBase).LocalPath), "libwin32stub.so");
-            string to = Path.Combine(Path.GetDirectoryName(program.Location), "libwin32stub.so");
-            if (File.Exists(from) && !File.Exists(to))
-            {
-                File.Copy(from, to);
-            }
-        }
-
         public ClientFolder([CallerFilePath] string source = "")
         {
             Copy(Path.Combine(Path.GetDirectoryName(source), "ClientDir"), Dir);
