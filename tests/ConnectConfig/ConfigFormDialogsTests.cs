@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using ConnectConfig;
 using Xunit;
+using static Tests.ConnectConfig.Drive;
 
 namespace Tests.ConnectConfig
 {
@@ -56,51 +57,9 @@ namespace Tests.ConnectConfig
             return Path.Combine(m_clientDir, "config", name);
         }
 
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         static T Control<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true).Single();
-        }
-
-        static void Click(ConfigForm form, string menuItem)
-        {
-            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
-        }
-
-        // Runs act once on the first visible form of type T that opens (a modal dialog the code
-        // under test is waiting on).
-        static void WhenOpen<T>(Action<T> act) where T : Form
-        {
-            WhenOpen(f => f is T, f => act((T)f));
-        }
-
-        static void WhenOpen(Func<Form, bool> match, Action<Form> act)
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
-                if (f != null)
-                {
-                    timer.Dispose();
-                    act(f);
-                }
-            };
-            timer.Start();
-        }
-
-        static string SelectedNode(ConfigForm form)
-        {
-            return Control<TreeView>(form, "m_tree").SelectedNode.Text;
-        }
-
-        static XElement Provider(string file, string name)
-        {
-            return XDocument.Load(file).Descendants("Provider").Single(p => (string)p.Attribute("name") == name);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using System.Xml.Linq;
 using ConnectConfig;
 using ConnectConfigLib;
 using Xunit;
+using static Tests.ConnectConfig.Drive;
 
 namespace Tests.ConnectConfig
 {
@@ -33,15 +34,8 @@ namespace Tests.ConnectConfig
 
         const string ExtraXml = "<Config><SupportInfo file=\"SupportInfo.txt\" /></Config>\n";
 
-        static string Here([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
-
         public ConfigFormTests()
         {
-            string stub = Path.Combine(Path.GetDirectoryName(typeof(ConfigForm).Assembly.Location), "libwin32stub.so");
-            if (!File.Exists(stub))
-            {
-                File.Copy(Path.Combine(Here(), "..", "..", "001_ConnectConfig", "bin", "Debug", "libwin32stub.so"), stub);
-            }
             Directory.CreateDirectory(Path.Combine(m_clientDir, "config", "extra"));
             File.WriteAllText(ConfigFile("client.xml"), ClientXml);
             File.WriteAllText(ConfigFile(Path.Combine("extra", "client_extra.xml")), ExtraXml);
@@ -63,21 +57,11 @@ namespace Tests.ConnectConfig
             return Path.Combine(m_clientDir, "config", name);
         }
 
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         static void Call(object form, string method, params object[] args)
         {
             form.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
                 .Single(m => m.Name == method && m.GetParameters().Length == args.Length && (args.Length == 0 || args[0] == null || m.GetParameters()[0].ParameterType.IsInstanceOfType(args[0])))
                 .Invoke(form, args);
-        }
-
-        static void Click(ConfigForm form, string menuItem)
-        {
-            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
         }
 
         static TreeView Tree(ConfigForm form)
@@ -92,23 +76,6 @@ namespace Tests.ConnectConfig
             walk = nodes => { foreach (TreeNode n in nodes) { result.Add(n.Text); walk(n.Nodes); } };
             walk(Tree(form).Nodes);
             return result;
-        }
-
-        // Runs act once on the first visible form that matches (a modal dialog the code under test
-        // is waiting on).
-        static void WhenOpen(Func<Form, bool> match, Action<Form> act)
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && match(x));
-                if (f != null)
-                {
-                    timer.Dispose();
-                    act(f);
-                }
-            };
-            timer.Start();
         }
 
         static IEnumerable<Control> All(Control c)

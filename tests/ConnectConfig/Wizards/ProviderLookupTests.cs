@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using ConnectConfig;
 using Xunit;
-using static Tests.ConnectConfig.Wizards.Drive;
+using static Tests.ConnectConfig.Drive;
 
 namespace Tests.ConnectConfig.Wizards
 {

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using ConnectConfig;
 using ConnectConfigLib;
 using Xunit;
-using static Tests.ConnectConfig.Wizards.Drive;
+using static Tests.ConnectConfig.Drive;
 
 namespace Tests.ConnectConfig.Wizards
 {
