@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using ExcelAddinSetup;
 using Microsoft.Win32;
@@ -57,7 +55,7 @@ namespace Tests.ExcelAddinSetup {
 
       // Clicks OK on every message box that opens while the form is being driven.
       static void ConfirmMessageBoxes( Form owner ) {
-         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+         Timer timer = new Timer { Interval = 200 };
          timer.Tick += ( s, e ) => {
             foreach( Form f in Application.OpenForms.Cast<Form>().Where( f => f != owner ).ToList() ) {
                f.Close();
@@ -67,27 +65,8 @@ namespace Tests.ExcelAddinSetup {
          timer.Start();
       }
 
-      // The window runs on a thread of its own, as each program's UI thread is, so that the state
-      // Mono's X11 driver keeps per thread stays out of the other parts' window tests.
       [Fact]
       public void WindowTicksAndUnticksVersions() {
-         Exception failure = null;
-         Thread thread = new Thread( () => {
-            try {
-               TickAndUntick();
-            } catch( Exception e ) {
-               failure = e;
-            }
-         } );
-         thread.SetApartmentState( ApartmentState.STA );
-         thread.Start();
-         Assert.True( thread.Join( 60000 ) );
-         if( failure != null ) {
-            ExceptionDispatchInfo.Capture( failure ).Throw();
-         }
-      }
-
-      static void TickAndUntick() {
          using( AddinSetupForm form = new AddinSetupForm( true ) ) {
             form.Show();
             Assert.True( form.TopMost );
