@@ -101,6 +101,10 @@ namespace ConnectMonitor
                     m_client.CredentialResponse(request.provclass, request.provider, request.id, m_tbUsername.Text, m_tbPassword.Text);
                 }
                 m_tbPassword.Text = "";
+                // Mono destroys the dialog's window when ShowDialog returns; a new one lets later
+                // requests be posted to it. It is made before the queue is checked again, so a
+                // request queued while there was none is still shown by this loop.
+                IntPtr handle = this.Handle;
             }
             m_fShowing = false;
         }

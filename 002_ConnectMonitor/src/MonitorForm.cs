@@ -1010,10 +1010,12 @@ namespace ConnectMonitor
 
         void DoShowMonitor()
         {
+            // The window opens before the tab is chosen, so the record viewer is activated once:
+            // by OpenWindow if its tab already shows, else by OnTabSelected.
+            OpenWindow();
             m_tabControl.SelectedIndex = m_showMonitorTab;
             // The pending request is consumed, so it cannot be replayed.
             m_showMonitorTab = -1;
-            OpenWindow();
         }
 
         public void SetAppWindow(IntPtr hwnd)

@@ -36,9 +36,10 @@
 //   show <tab>                                ask the monitor to show its window on that tab
 //   appwindow <window handle>                 tell the monitor the application's window
 //   set <domain> | <provider> | <record> | <field> | <value>
-//                                             change (or add) a field and send the update to
-//                                             subscribers; for a list record <field> is the
-//                                             item's index (the count appends an item)
+//                                             change (or add) a field and send subscribers an
+//                                             update with all the record's current fields; for a
+//                                             list record <field> is the item's index (the count
+//                                             appends an item)
 //   drop <domain> | <provider> | <record>     remove a record; open record queries are told
 //   quit                                      close every connection and end
 // End of input only stops reading commands; the server keeps serving until quit or killed.
@@ -748,7 +749,7 @@ namespace MonitorServer
                         {
                             r.fields.Add(f);
                         }
-                        msg = RecordImage(domain, provider, r, false, new List<Field> { f });
+                        msg = RecordImage(domain, provider, r, false, AllFields(r));
                     }
                     string key2 = SubscriptionKey(domain, provider, r.name);
                     foreach (Client c in m_clients)

@@ -327,20 +327,24 @@ namespace Tests.ConnectMonitor
             OnUiThread(() =>
             {
                 Open(-1);
-                string prompt = null, user = null;
-                OnDialog<CredentialForm>(dlg =>
+                // Each request opens the form in turn, however many came before.
+                for (int id = 42; id < 45; id++)
                 {
-                    prompt = Get<Label>(dlg, "m_labPrompt").Text;
-                    user = Get<TextBox>(dlg, "m_tbUsername").Text;
-                    Get<TextBox>(dlg, "m_tbPassword").Text = "s3cret";
-                    Get<Button>(dlg, "m_butOK").PerformClick();
-                });
-                Type("credreq RFA | FEED2 | 42 | no | trader1");
-                string line = null;
-                PumpUntil(() => m_serverOut.TryTake(out line) && line.Contains("credentials for RFA FEED2 (id 42)"));
-                Assert.Contains("user name \"trader1\", password \"s3cret\"", line);
-                Assert.Contains("FEED2", prompt);
-                Assert.Equal("trader1", user);
+                    string prompt = null, user = null;
+                    OnDialog<CredentialForm>(dlg =>
+                    {
+                        prompt = Get<Label>(dlg, "m_labPrompt").Text;
+                        user = Get<TextBox>(dlg, "m_tbUsername").Text;
+                        Get<TextBox>(dlg, "m_tbPassword").Text = "s3cret" + id;
+                        Get<Button>(dlg, "m_butOK").PerformClick();
+                    });
+                    Type("credreq RFA | FEED2 | " + id + " | no | trader1");
+                    string line = null;
+                    PumpUntil(() => m_serverOut.TryTake(out line) && line.Contains("credentials for RFA FEED2 (id " + id + ")"));
+                    Assert.Contains("user name \"trader1\", password \"s3cret" + id + "\"", line);
+                    Assert.Contains("FEED2", prompt);
+                    Assert.Equal("trader1", user);
+                }
             });
         }
 
@@ -356,6 +360,13 @@ namespace Tests.ConnectMonitor
                 Type("show 1");
                 PumpUntil(() => m_form.Visible);
                 Assert.Equal(1, Get<TabControl>(m_form, "m_tabControl").SelectedIndex);
+
+                // From another tab, the record viewer is loaded once: each record listed once.
+                Type("show 2");
+                PumpUntil(() => Records().Length >= 7);
+                Stopwatch settle = Stopwatch.StartNew();
+                PumpUntil(() => settle.ElapsedMilliseconds > 500);
+                Assert.Equal(7, Records().Length);
 
                 // Only the Record Viewer tab (2) asks for providers when the window opens.
                 using (Process monitor = StartExe("/T2 Spawned"))
@@ -393,9 +404,11 @@ namespace Tests.ConnectMonitor
                 View<ListBox>("m_lbRecords").SelectedItem = "IBM.N";
                 PumpUntil(() => FieldValue("LAST5") != null);
                 Assert.Equal("Array (5): 101.10, 101.15, 101.20, 101.22, 101.25", FieldValue("LAST5"));
+                // Two updates arriving together both show.
                 Type("set Subscription | FEED1 | IBM.N | BID | 102.00");
-                PumpUntil(() => FieldValue("BID") == "102.00");
-                Assert.Equal("101.30", FieldValue("ASK"));
+                Type("set Subscription | FEED1 | IBM.N | ASK | 102.10");
+                PumpUntil(() => FieldValue("ASK") == "102.10");
+                Assert.Equal("102.00", FieldValue("BID"));
             });
         }
 
