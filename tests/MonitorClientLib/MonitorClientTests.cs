@@ -134,7 +134,7 @@ namespace Tests.MonitorClientLib
             m_client.SubscribeRecord(Domain.Subscription, "FEEDA", "", "R1", true);
             Assert.Equal("record R1 True BID=1.5,LAST=[1.1;1.2;1.3]", Call("record"));
             Type("set Subscription | FEEDA | R1 | BID | 1.75");
-            Assert.Equal("record R1 False BID=1.75", Call("record"));
+            Assert.Equal("record R1 False BID=1.75,LAST=[1.1;1.2;1.3]", Call("record"));
             m_client.SubscribeRecord(Domain.ListSubscription, "FEEDA", "", "CHAIN", true);
             Assert.Equal("list CHAIN True 2 0=first,1=second", Call("list"));
 
