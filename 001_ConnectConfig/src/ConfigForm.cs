@@ -402,7 +402,8 @@ namespace ConnectConfig
 
         void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Application.Exit();
+            // Closing the main window asks once about each modified window, then ends the program.
+            m_mainConfigForm.Close();
         }
 
         void loggingToolStripMenuItem_Click(object sender, EventArgs e)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ConnectConfig;
@@ -191,6 +192,35 @@ namespace Tests.ConnectConfig
                 Assert.False(form.Visible);
                 Assert.Null(XDocument.Load(ConfigFile("copy.xml")).Root.Element("Auditing"));
             }
+
+            // File > Exit from an included-file window asks once about its changes: Cancel keeps
+            // both windows, No ends the program's loop. The program runs on a thread of its own,
+            // which a loop that Exit left running keeps.
+            var askedOnExit = new List<string>();
+            bool keptOnCancel = false;
+            Thread program = new Thread(() =>
+            {
+                ConfigForm form = new ConfigForm(ConfigFile("client.xml"));
+                WhenOpen(f => f == form, f =>
+                {
+                    SelectNode(form, "extra\\client_extra.xml");
+                    Call(form, "OnOpenInclude", null, EventArgs.Empty);
+                    ConfigForm sub = Application.OpenForms.OfType<ConfigForm>().Single(x => x != form);
+                    Click(sub, "auditingToolStripMenuItem");
+                    AnswerMessageBox("Cancel", askedOnExit);
+                    Click(sub, "exitToolStripMenuItem");
+                    keptOnCancel = form.Visible && sub.Visible;
+                    AnswerMessageBox("No", askedOnExit);
+                    Click(sub, "exitToolStripMenuItem");
+                });
+                Application.Run(form);
+            }) { IsBackground = true };
+            program.SetApartmentState(ApartmentState.STA);
+            program.Start();
+            Assert.True(program.Join(30000), "Exit left the program running");
+            Assert.True(keptOnCancel);
+            Assert.Equal(2, askedOnExit.Count);
+            Assert.All(askedOnExit, q => Assert.Contains("(to 'client_extra.xml')", q));
         }
 
         [Fact]
