@@ -9,8 +9,9 @@ using Microsoft.Win32;
 using Xunit;
 
 namespace Tests.ExcelAddinSetup {
-   // Mono keeps the registry in files: HKCU under $HOME/.mono/registry, HKLM under MONO_REGISTRY_PATH.
-   // Each test starts from no Office key and an HKLM store of its own.
+   // Mono keeps the registry in files: HKCU under $HOME/.mono/registry, HKLM under MONO_REGISTRY_PATH,
+   // both read once per process; the test command (README) points them at folders of the run's own.
+   // Each test starts from no Office key.
    [Collection( "Registry" )]
    public class ExcelAddinSetupTests : IDisposable {
       const string Office = @"SOFTWARE\Microsoft\Office";
@@ -18,7 +19,6 @@ namespace Tests.ExcelAddinSetup {
       static readonly string Exe = typeof( AddinConfig ).Assembly.Location;
 
       public ExcelAddinSetupTests() {
-         Environment.SetEnvironmentVariable( "MONO_REGISTRY_PATH", Path.Combine( Path.GetTempPath(), "addin-hklm-" + Guid.NewGuid() ) );
          Registry.CurrentUser.DeleteSubKeyTree( Office, false );
          SetOpen( "16.0", "OPEN", @"""C:\Other\Other.xla""" );
          SetOpen( "15.0", null, null );
