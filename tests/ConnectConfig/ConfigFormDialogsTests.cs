@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ConnectConfig;
+using Tests.ConnectConfig.Wizards;
 using Xunit;
 using static Tests.ConnectConfig.Drive;
 
@@ -18,8 +19,7 @@ namespace Tests.ConnectConfig
     [Collection("Registry")]
     public class ConfigFormDialogsTests : IDisposable
     {
-        readonly string m_clientDir = Path.Combine(Path.GetTempPath(), "cc-dialogs-" + Guid.NewGuid());
-        readonly string m_oldClientDir = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
+        readonly ClientFolder m_client = new ClientFolder(false);
 
         const string ClientXml =
             "<Config>\n" +
@@ -40,21 +40,18 @@ namespace Tests.ConnectConfig
 
         public ConfigFormDialogsTests()
         {
-            Directory.CreateDirectory(Path.Combine(m_clientDir, "config"));
             File.WriteAllText(ConfigFile("client.xml"), ClientXml);
             File.WriteAllText(ConfigFile("client_bloomberg.xml"), BloombergXml);
-            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_clientDir);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_oldClientDir);
-            Directory.Delete(m_clientDir, true);
+            m_client.Dispose();
         }
 
         string ConfigFile(string name)
         {
-            return Path.Combine(m_clientDir, "config", name);
+            return m_client.Config(name);
         }
 
         static T Control<T>(Form form, string name) where T : Control

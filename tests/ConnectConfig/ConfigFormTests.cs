@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using ConnectConfig;
 using ConnectConfigLib;
+using Tests.ConnectConfig.Wizards;
 using Xunit;
 using static Tests.ConnectConfig.Drive;
 
@@ -21,8 +22,7 @@ namespace Tests.ConnectConfig
     [Collection("Registry")]
     public class ConfigFormTests : IDisposable
     {
-        readonly string m_clientDir = Path.Combine(Path.GetTempPath(), "cc-form-" + Guid.NewGuid());
-        readonly string m_oldClientDir = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
+        readonly ClientFolder m_client = new ClientFolder(false);
 
         const string ClientXml =
             "<Config>\n" +
@@ -37,10 +37,9 @@ namespace Tests.ConnectConfig
 
         public ConfigFormTests()
         {
-            Directory.CreateDirectory(Path.Combine(m_clientDir, "config", "extra"));
+            Directory.CreateDirectory(ConfigFile("extra"));
             File.WriteAllText(ConfigFile("client.xml"), ClientXml);
             File.WriteAllText(ConfigFile(Path.Combine("extra", "client_extra.xml")), ExtraXml);
-            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_clientDir);
         }
 
         public void Dispose()
@@ -49,13 +48,12 @@ namespace Tests.ConnectConfig
             {
                 f.Dispose();
             }
-            Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", m_oldClientDir);
-            Directory.Delete(m_clientDir, true);
+            m_client.Dispose();
         }
 
         string ConfigFile(string name)
         {
-            return Path.Combine(m_clientDir, "config", name);
+            return m_client.Config(name);
         }
 
         static void Call(object form, string method, params object[] args)

@@ -12,16 +12,21 @@ namespace Tests.ConnectConfig.Wizards
 {
     /// <summary>
     /// A fresh copy of ClientDir (client.xml, its include feeds\client_feeds.xml with rfa.cfg, the
-    /// client_*.xml beside it, logs\) named by CONNECT_CLIENT_USER_DIR, the setting Connect reads.
+    /// client_*.xml beside it, logs\), or an empty config folder, named by CONNECT_CLIENT_USER_DIR,
+    /// the setting Connect reads.
     /// </summary>
     sealed class ClientFolder : IDisposable
     {
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "cc-wizards-" + Guid.NewGuid());
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "cc-client-" + Guid.NewGuid());
         readonly string m_old = Environment.GetEnvironmentVariable("CONNECT_CLIENT_USER_DIR");
 
-        public ClientFolder([CallerFilePath] string source = "")
+        public ClientFolder(bool sample = true, [CallerFilePath] string source = "")
         {
-            Copy(Path.Combine(Path.GetDirectoryName(source), "ClientDir"), Dir);
+            if (sample)
+            {
+                Copy(Path.Combine(Path.GetDirectoryName(source), "ClientDir"), Dir);
+            }
+            Directory.CreateDirectory(Config(""));
             Environment.SetEnvironmentVariable("CONNECT_CLIENT_USER_DIR", Dir);
         }
 
