@@ -610,12 +610,11 @@ namespace ConnectConfig
                                     }
                                     break;
                             }
-                            // Calling ReadEndElement while still on a non-empty Subscription or
-                            // Publishing start element fails unless its end tag comes directly
-                            // after it.
+                            // A non-empty Subscription or Publishing element is read through to
+                            // its own end tag, and the loop's next Read moves past it.
                             if (dummyReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }

@@ -225,6 +225,20 @@ namespace ConnectConfig
             reader.MoveToElement(); // making sure that we return back to the element we were originally on.
         }
 
+        /// <summary>
+        /// Moves the reader from a non-empty element's start tag, or one of its attributes, to
+        /// that element's own end tag, passing over its content. The caller's next Read moves past
+        /// the end tag.
+        /// </summary>
+        public static void SkipToEndElement(XmlReader reader)
+        {
+            reader.MoveToElement();
+            int depth = reader.Depth;
+            while (reader.Read() && !(reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth))
+            {
+            }
+        }
+
         #endregion
 
         #region Helper methods for Xml writing
