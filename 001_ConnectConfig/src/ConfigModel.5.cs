@@ -64,15 +64,15 @@ namespace ConnectConfig
             public int NumGroups { get; set; }
 
             /// <summary>
-            /// Unlike TREPConnector and WSConnector, this constructor does not call
-            /// InitDefaultProperties, so properties start at their type defaults (null strings,
-            /// zero ints) until ReadXml or the grid sets them; the DefaultValue attributes alone do
-            /// not assign them.
+            /// Like TREPConnector and WSConnector, this constructor calls InitDefaultProperties, so
+            /// properties start at their declared defaults until ReadXml or the grid sets them; the
+            /// DefaultValue attributes alone do not assign them.
             /// </summary>
             public FIXConnector(ConfigModel model)
                 : base("FIXConnector", 201)
             {
                 m_configModel = model;
+                XmlHelpers.InitDefaultProperties<FIXConnector>(this);
             }
 
             public override void SetNewItemDefaults()
