@@ -148,9 +148,9 @@ namespace ConnectConfig
                         }
                         if (XmlNodeType.Element == reader.NodeType)
                         {
-                            // Empty child elements have no separate end tag, so ReadEndElement is
-                            // called only for non-empty ones; calling it on an empty element would
-                            // throw.
+                            // Empty child elements have no separate end tag, so the reader is
+                            // moved on to an end tag only for non-empty ones; doing so for an
+                            // empty element would run past it.
                             bool childReadEnd = !reader.IsEmptyElement;
                             switch (reader.Name)
                             {
@@ -158,12 +158,12 @@ namespace ConnectConfig
                                     XmlHelpers.ReadAttributes(reader, ReadScheduleAttribute);
                                     break;
                             }
-                            // Any unrecognised non-empty child is skipped only by its end tag; its
-                            // attributes are ignored, and nested content is walked over by the
-                            // outer loop.
+                            // Any non-empty child is passed over up to its own end tag; its
+                            // attributes are ignored unless recognised above, and nested content
+                            // is walked over here.
                             if (childReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }
