@@ -116,7 +116,7 @@ namespace ConnectConfig
                         if (closeOnEndPropName == "Properties")
                             ReadXmlTransProps(reader, ref readEnd2);
                         if (readEnd2)
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }
