@@ -57,15 +57,21 @@ namespace ConnectConfig
             // button checked nothing changes.
             if (envProd.Checked)
             {
-                SetHostname(c_prodServer);
-                // The TLS port is forced even when TLS is unchecked. The address handler then sees
-                // 443 and checks TLS and the tunnel.
-                SetPort(c_tlsPort);
+                if ( ExistingServer(tbServerAddress.Text) != c_prodServer )
+                {
+                    SetHostname(c_prodServer);
+                    // When switching host, the TLS port is forced even when TLS is unchecked. The
+                    // address handler then sees 443 and checks TLS and the tunnel.
+                    SetPort(c_tlsPort);
+                }
             }
             else if (envUAT.Checked)
             {
-                SetHostname(c_uatServer);
-                SetPort(c_tlsPort);
+                if ( ExistingServer(tbServerAddress.Text) != c_uatServer )
+                {
+                    SetHostname(c_uatServer);
+                    SetPort(c_tlsPort);
+                }
             }
         }
 
