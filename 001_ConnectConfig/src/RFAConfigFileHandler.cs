@@ -119,9 +119,9 @@ namespace ConnectConfig
             {
                 try
                 {
-                    // Only a string target converts; for any other T the cast throws and the
-                    // method returns false with the default value.
-                    rtnValue = (T)(object)entry.Value.Trim().Trim("\"".ToCharArray());
+                    // The text is converted to T; if that conversion fails the method returns
+                    // false with the default value.
+                    rtnValue = (T)Convert.ChangeType(entry.Value.Trim().Trim("\"".ToCharArray()), typeof(T));
                 }
                 catch
                 {

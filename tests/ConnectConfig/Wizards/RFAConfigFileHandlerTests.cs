@@ -64,9 +64,10 @@ namespace Tests.ConnectConfig.Wizards
             // a missing field is not a failure: the value is left empty
             Assert.True(TryGet(h, @"\Connections\C\serverList", out value));
             Assert.Null(value);
-            // only string values convert
+            // the text converts to the asked type
             int port;
-            Assert.False(TryGet(h, @"\Connections\C\rsslPort", out port));
+            Assert.True(TryGet(h, @"\Connections\C\rsslPort", out port));
+            Assert.Equal(14002, port);
         }
 
         [Fact]
