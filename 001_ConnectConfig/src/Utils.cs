@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -46,13 +47,12 @@ namespace ConnectConfig
                     continue;
                 }
                 // Setters that are private, static or of an incompatible type are skipped.
-                // GetSetMethod() without arguments is non-null here, because the private case has
-                // already been excluded.
+                // GetSetMethod(true) is non-null here, because CanWrite has already been checked.
                 if (targetProperty.GetSetMethod(true) != null && targetProperty.GetSetMethod(true).IsPrivate)
                 {
                     continue;
                 }
-                if ((targetProperty.GetSetMethod().Attributes & MethodAttributes.Static) != 0)
+                if ((targetProperty.GetSetMethod(true).Attributes & MethodAttributes.Static) != 0)
                 {
                     continue;
                 }
@@ -127,6 +127,9 @@ namespace ConnectConfig
             public bool found;
         };
 
+        [ThreadStatic]
+        private static HashSet<string> visitedConfigs;
+
         /// <summary>
         /// Depth-first search through config includes. It returns true once the provider name is
         /// found, even if its class is wrong, which stops the search with results left unset.
@@ -138,7 +141,7 @@ namespace ConnectConfig
                 // Each include is resolved relative to the file that included it, not relative to
                 // client.xml.
                 string configFilename = Connect.FindRelativeConfig(baseFilename, filename);
-                if (File.Exists(configFilename))
+                if (File.Exists(configFilename) && visitedConfigs.Add(Path.GetFullPath(configFilename)))
                 {
                     ConfigModel model = new ConfigModel(null, null);
                     model.LoadFile(configFilename);
@@ -172,8 +175,7 @@ namespace ConnectConfig
                     {
                         foreach (var i in includes)
                         {
-                            // An include cycle would recurse without end. The resulting exception
-                            // is caught only at the level where it is thrown.
+                            // Files already visited are skipped, so an include cycle ends.
                             if (FindProviderImpl(provClass, provName, ref results, i.File, configFilename))
                             {
                                 return true;
@@ -194,6 +196,7 @@ namespace ConnectConfig
             FindProviderResults results = new FindProviderResults();
 
             string baseFilename = Utils.BuildClientXMLFilename();
+            visitedConfigs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             // found is true whenever the name matched. Callers must also check that provider is
             // non-null before trusting the class.
             results.found = FindProviderImpl(provClass, provName, ref results, "client.xml", baseFilename);
