@@ -226,6 +226,8 @@ namespace ConnectConfig
                     }
                     catch (Exception e)
                     {
+                        m_providerToChangeModel = null;
+                        this.butOK.Enabled = false;
                         MessageBox.Show(e.Message, m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
