@@ -625,6 +625,7 @@ namespace ConnectConfig
                     catch (System.Exception ex)
                     {
                         MessageBox.Show(ex.Message, this.m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        butOK.Enabled = false;
                     }
                 }
             }
