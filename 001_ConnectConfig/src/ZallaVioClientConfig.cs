@@ -611,6 +611,11 @@ namespace ConnectConfig
                 }
                 m_zallaVioProvider.SecondaryServerAddresses = tbSecServerAddress.Text;
             }
+            else
+            {
+                m_zallaVioProvider.SecondaryServerAddresses = "";
+                m_zallaVioProvider.SecondaryServer = "";
+            }
 
             // SSL
             m_zallaVioProvider.UseTLS = cbUseSSL.Checked;
@@ -620,6 +625,12 @@ namespace ConnectConfig
 
             // WebSocket Tunnel
             m_zallaVioProvider.UseWebSocketTunnel = cbWSTunnel.Checked;
+
+            // Any web proxy is cleared first and is stored again below only when it applies.
+            m_zallaVioProvider.HTTPProxyServer = "";
+            m_zallaVioProvider.HTTPProxyServerPort = "";
+            m_zallaVioProvider.HTTPProxyServerUsername = "";
+            m_zallaVioProvider.HTTPProxyServerPassword = "";
 
             // SOCKS server
             if (tbSOCKSServer.Text.Length > 0)
@@ -633,6 +644,9 @@ namespace ConnectConfig
             }
             else
             {
+                m_zallaVioProvider.SOCKSServer = "";
+                m_zallaVioProvider.SOCKSServerPort = "";
+
                 // The web proxy is stored only when SOCKS is empty and TLS is on, matching when
                 // its fields are enabled.
                 if (tbWebProxyAddress.Text.Length > 0 && m_zallaVioProvider.UseTLS)
