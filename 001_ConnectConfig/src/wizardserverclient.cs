@@ -331,6 +331,7 @@ namespace ConnectConfig
                     Tuple<string, string, string, bool> selectedProxyProvider = this.GetSelectedProxyProvider();
                     // The provider may live in an included file. m_filename switches to that
                     // file's full path, so tab 1 reads it and OK saves it, rather than client.xml.
+                    this.m_newProvider = false;
                     this.m_providerName = selectedProxyProvider.Item1;
                     this.m_filename = selectedProxyProvider.Item3;
                     this.Text = "CALVIZO Connect Configuration - " + this.m_providerName + " (" + selectedProxyProvider.Item2 + ")";
@@ -441,10 +442,18 @@ namespace ConnectConfig
                             {
                                 this.textSecServer.Text = XmlHelpers.JoinHostPort(p.SecondaryServer, p.SecondaryServerPort);
                             }
+                            else
+                            {
+                                this.textSecServer.Text = string.Empty;
+                            }
 
                             if (p.SOCKSServer.Length > 0)
                             {
                                 this.textSOCKSServer.Text = XmlHelpers.JoinHostPort(p.SOCKSServer, p.SOCKSServerPort);
+                            }
+                            else
+                            {
+                                this.textSOCKSServer.Text = string.Empty;
                             }
 
                             this.checkMaintainSecCon.Checked = p.MaintainSecondaryConnection;
@@ -464,6 +473,12 @@ namespace ConnectConfig
                                 this.textWebProxyAddress.Text = XmlHelpers.JoinHostPort(p.HTTPProxyServer, p.HTTPProxyServerPort);
                                 this.textWebProxyUsername.Text = p.HTTPProxyServerUsername;
                                 this.textWebProxyPassword.Text = p.HTTPProxyServerPassword;
+                            }
+                            else
+                            {
+                                this.textWebProxyAddress.Text = string.Empty;
+                                this.textWebProxyUsername.Text = string.Empty;
+                                this.textWebProxyPassword.Text = string.Empty;
                             }
                         }
                     }
@@ -494,6 +509,12 @@ namespace ConnectConfig
             }
             else
             {
+                // If creating a new provider, add it to the empty model in memory
+                if (this.m_newProvider)
+                {
+                    this.m_providerToChangeModel.AddProvider(new ConfigModelProviders.InterConnectProvider(this.m_providerName), false);
+                }
+
                 // new server config gets some default values
                 this.textServer.Text = "excel.garrera.com:443";
                 this.checkboxUseTLS.Checked = true;
