@@ -1137,6 +1137,7 @@ namespace ConnectMonitor
 			}
 			m_dataTree.Clear();
 			m_dataList.Clear();
+			m_listData.Clear();
 			m_lcData.Items.Clear();
 			// Restore correct headers after history data
 			if (m_requestedDomain == Domain.History)
