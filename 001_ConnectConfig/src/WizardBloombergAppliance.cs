@@ -202,6 +202,7 @@ namespace ConnectConfig
 				catch(Exception ex)
 				{
 				  MessageBox.Show(ex.Message, m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Error); 
+				  butOK.Enabled = false;
 				}
 			}
 			

@@ -264,9 +264,10 @@ namespace ConnectConfig
                     }
                     catch (Exception ex)
                     {
-                        // An exception leaves whatever was assigned before it. OK saves only if
-                        // the provider model had already been loaded.
+                        // An exception leaves whatever was assigned before it, a partly loaded
+                        // provider model too, so OK is disabled and nothing is saved.
                         MessageBox.Show(ex.Message, m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        butOK.Enabled = false;
                     }
                 }
             }
