@@ -657,7 +657,7 @@ namespace ConnectConfig
 									break;
 							}
 
-							if (bIsEmpty) reader.ReadEndElement();
+							if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
             }
 					}
 				}
@@ -788,7 +788,7 @@ namespace ConnectConfig
                   ReadReplConnsXml(reader, ref bIsEmpty);
                   break;
               }
-              if (bIsEmpty) reader.ReadEndElement();
+              if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
             }
           }
         }
@@ -883,7 +883,7 @@ namespace ConnectConfig
                   }
                   break;
               }
-              if (bIsEmpty) reader.ReadEndElement();
+              if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
             }
           }
         }

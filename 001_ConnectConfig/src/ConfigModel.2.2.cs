@@ -168,11 +168,11 @@ namespace ConnectConfig
                                     break;
                             }
 
-                            // Reached for every child element; one with content not handled above
-                            // makes ReadEndElement throw.
+                            // Reached for every child element; content not handled above is
+                            // passed over.
                             if (thisReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }

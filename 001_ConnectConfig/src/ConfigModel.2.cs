@@ -59,12 +59,11 @@ namespace ConnectConfig
                         // are all kept. The other groups are reached through their getters.
                         case "Include": AddInclude(false).ReadXml(reader, ref readEnd); break;
                     }
-                    // ReadEndElement expects the reader to be on this element's end tag. It throws
-                    // otherwise, so any handler that leaves the reader on a non-empty element must
-                    // have reached that end tag first.
+                    // A handler that leaves the reader on a non-empty element has read only its
+                    // start tag, so its content is passed over up to its end tag here.
                     if (readEnd)
                     {
-                        reader.ReadEndElement();
+                        XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             } while (reader.Read());

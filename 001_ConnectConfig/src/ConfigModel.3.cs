@@ -517,12 +517,11 @@ namespace ConnectConfig
                                     break;
                             }
 
-                            // Only the element's end tag is consumed here, because this reader
-                            // never steps into child content. A child element nested inside
-                            // "Properties" would be met by the outer loop as a sibling.
+                            // This reader never steps into child content, so the element's
+                            // content is passed over up to its end tag here.
                             if (bAtEndElement)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }
@@ -655,7 +654,7 @@ namespace ConnectConfig
                             // This only runs when the child left its end tag unread. A
                             // self-closing child never sets the flag in the first place.
                             if (bAtEndElement)
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -1038,7 +1037,7 @@ namespace ConnectConfig
                                         }
                                 }
                                 if (bAtEndElement)
-                                    reader.ReadEndElement();
+                                    XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }

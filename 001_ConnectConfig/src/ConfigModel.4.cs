@@ -101,7 +101,7 @@ namespace ConnectConfig
 								{
 									// The child's ReadXml clears localReadEnd once it has consumed
 									// its own end tag. If it is still true, an end tag remains and
-									// ReadEndElement consumes it here. Empty elements such as
+									// SkipToEndElement moves to it here. Empty elements such as
 									// <FieldMapping/> start false, so no end tag is expected.
 									bool localReadEnd = !reader.IsEmptyElement;
 									var nodeType = reader.Name;
@@ -116,10 +116,9 @@ namespace ConnectConfig
 									}
 
 									// Unknown child elements also reach this point with
-									// localReadEnd still true, so ReadEndElement runs straight
-									// after their start tag. This works only for unknown elements
-									// that have no content.
-									if (localReadEnd) reader.ReadEndElement();
+									// localReadEnd still true, so SkipToEndElement passes over
+									// their content.
+									if (localReadEnd) XmlHelpers.SkipToEndElement(reader);
 								}
 							}
 						}
@@ -316,7 +315,7 @@ namespace ConnectConfig
 									m_flowMapping.ReadXml(reader, ref localReadEnd);
 								}
 
-								if (localReadEnd) reader.ReadEndElement();
+								if (localReadEnd) XmlHelpers.SkipToEndElement(reader);
 							}
 						}
 					}
@@ -405,7 +404,7 @@ namespace ConnectConfig
 							// appended to m_items only after ReadXml returns.
 							newItem.ReadXml(reader, ref localReadEnd);
 							m_items.Add(newItem);
-							if (localReadEnd) reader.ReadEndElement();
+							if (localReadEnd) XmlHelpers.SkipToEndElement(reader);
 						}
 					}
 				}
@@ -475,7 +474,7 @@ namespace ConnectConfig
 							m_configModel.NotifyAdded(newItem, this);
 							newItem.ReadXml(reader, ref localReadEnd);
 							m_items.Add(newItem);
-							if (localReadEnd) reader.ReadEndElement();
+							if (localReadEnd) XmlHelpers.SkipToEndElement(reader);
 						}
 					}
 				}

@@ -183,7 +183,7 @@ namespace ConnectConfig
                                     }
                                 }
                                 // Returns the reader from the last attribute to the element, so
-                                // the IsEmptyElement logic and ReadEndElement below act on the
+                                // the IsEmptyElement logic and SkipToEndElement below act on the
                                 // element itself.
                                 reader.MoveToElement();
                                 break;
@@ -195,7 +195,7 @@ namespace ConnectConfig
                                 // content is discarded rather than parsed as connector settings.
                                 while (reader.Read() && (reader.NodeType != XmlNodeType.EndElement || reader.Name != "DataSets"))
                                     ;
-                                // The skip loop already consumed the end tag, so ReadEndElement
+                                // The skip loop already consumed the end tag, so SkipToEndElement
                                 // must not run again.
                                 thisReadEnd = false;
                                 break;
@@ -210,11 +210,11 @@ namespace ConnectConfig
 
                         }
 
-                        // Any element not handled above reaches here with its content unread;
-                        // ReadEndElement then throws if that element has child content.
+                        // Any element not handled above reaches here with its content unread,
+                        // which SkipToEndElement passes over.
                         if (thisReadEnd)
                         {
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -270,7 +270,7 @@ namespace ConnectConfig
                                 m_configModel.NotifyAdded(fixDataSet, this);
                                 if (thisReadEnd)
                                 {
-                                    reader.ReadEndElement();
+                                    XmlHelpers.SkipToEndElement(reader);
                                 }
                                 break;
                         }

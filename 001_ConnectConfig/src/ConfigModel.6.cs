@@ -472,20 +472,20 @@ namespace ConnectConfig
                     if (reader.NodeType == XmlNodeType.EndElement && reader.Name == endTag)
                     {
                         // This end tag has now been consumed. Clearing readEnd tells the caller
-                        // not to call ReadEndElement again.
+                        // not to call SkipToEndElement again.
                         readEnd = false;
                         break;
                     }
                     else if (reader.NodeType == XmlNodeType.Element && reader.Name == "HTTPGetFile")
                     {
                         // An empty element such as <HTTPGetFile .../> has no separate end tag.
-                        // Calling ReadEndElement on it would throw, so the flag is false for empty
-                        // elements.
+                        // Calling SkipToEndElement on it would run past it, so the flag is false
+                        // for empty elements.
                         bool itemReadEnd = !reader.IsEmptyElement;
                         // Passing false appears to add the item without the new-item placeholders,
                         // so attributes missing from the XML keep their property defaults.
                         m_configModel.AddHTTPGetFiles(false).ReadXml(reader, ref itemReadEnd);
-                        if (itemReadEnd) reader.ReadEndElement();
+                        if (itemReadEnd) XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }
@@ -627,11 +627,11 @@ namespace ConnectConfig
                     }
                     else if (reader.NodeType == XmlNodeType.Element && reader.Name == "CopyDirectory")
                     {
-                        // This is false for a self-closing element, so ReadEndElement is skipped
+                        // This is false for a self-closing element, so SkipToEndElement is skipped
                         // when there is no end tag to consume.
                         bool itemReadEnd = !reader.IsEmptyElement;
                         m_configModel.AddCopyDirectory(false).ReadXml(reader, ref itemReadEnd);
-                        if (itemReadEnd) reader.ReadEndElement();
+                        if (itemReadEnd) XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }

@@ -140,7 +140,7 @@ namespace ConnectConfig
                     while (reader.Read())
                     {
                         // Reaching the parent's own end tag consumes it here, so readEnd is
-                        // cleared to tell the caller not to call ReadEndElement a second time.
+                        // cleared to tell the caller not to call SkipToEndElement a second time.
                         if (XmlNodeType.EndElement == reader.NodeType && reader.Name == parentName)
                         {
                             readEnd = false;
@@ -312,7 +312,7 @@ namespace ConnectConfig
                                     m_configModel.AddManagedProcess(false).ReadXml(reader, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }
@@ -442,7 +442,7 @@ namespace ConnectConfig
                                     m_configModel.AddEnvVar(false).ReadXml(reader, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }
@@ -563,7 +563,7 @@ namespace ConnectConfig
                                     ConfigModelProviders.Provider.LoadXml(reader, m_configModel, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }
@@ -643,7 +643,7 @@ namespace ConnectConfig
                                     ConfigModelCapture.Capture.LoadXml(reader, m_configModel, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }
@@ -710,7 +710,7 @@ namespace ConnectConfig
                                     ConfigModelTransformer.Transformer.LoadXml(reader, m_configModel, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }
@@ -858,7 +858,7 @@ namespace ConnectConfig
                             }
                             if (childReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }
@@ -898,7 +898,7 @@ namespace ConnectConfig
                             }
                             if (childReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }
@@ -1027,7 +1027,7 @@ namespace ConnectConfig
                                     profile.ReadXml(reader, ref childReadEnd);
                                     if (childReadEnd)
                                     {
-                                        reader.ReadEndElement();
+                                        XmlHelpers.SkipToEndElement(reader);
                                     }
                                     break;
                                 }

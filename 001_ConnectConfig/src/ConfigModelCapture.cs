@@ -109,14 +109,14 @@ namespace ConnectConfig {
 
 					if (XmlNodeType.Element == reader.NodeType && reader.Name == "CaptureConfig") {
 						// readEnd2 starts true only for a non-empty element; the inner reader
-						// clears it once it has consumed the end tag, and the ReadEndElement below
+						// clears it once it has consumed the end tag, and the SkipToEndElement below
 						// runs only in the cases it was not consumed.
 						bool readEnd2 = !reader.IsEmptyElement;
 						if (!reader.IsEmptyElement) {
 							ReadXmlCaptureConfig(reader, ref readEnd2);
 						}
 						if (readEnd2) {
-							reader.ReadEndElement();
+							XmlHelpers.SkipToEndElement(reader);
 						}
 					}
 
@@ -145,7 +145,7 @@ namespace ConnectConfig {
 
 						}
 						if (readEnd2) {
-							reader.ReadEndElement();
+							XmlHelpers.SkipToEndElement(reader);
 						}
 					}
 

@@ -166,7 +166,7 @@ namespace ConnectConfig
             }
             /// <summary>
             /// The readEnd convention: when a reader loop consumes its element's end tag itself, it
-            /// sets readEnd to false, so the caller must not call ReadEndElement again. For an
+            /// sets readEnd to false, so the caller must not call SkipToEndElement again. For an
             /// empty element this method returns at once and leaves readEnd as the caller set it.
             /// </summary>
             public override void ReadXml(XmlReader reader, ref bool readEnd)
@@ -195,7 +195,7 @@ namespace ConnectConfig
                             if (!reader.IsEmptyElement)
                                 ReadXmlProviderConfig(reader, ref readConfigEnd);
                             if (readConfigEnd)
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -216,7 +216,7 @@ namespace ConnectConfig
                     }
                     else if (XmlNodeType.Element == reader.NodeType)
                     {
-                        // Empty children start with readChildEnd false, so no ReadEndElement is
+                        // Empty children start with readChildEnd false, so no SkipToEndElement is
                         // attempted on a node that has no end tag.
                         bool readChildEnd = !reader.IsEmptyElement;
                         switch (reader.Name)
@@ -235,7 +235,7 @@ namespace ConnectConfig
                                 break;
                         }
                         if (readChildEnd)
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }
@@ -265,7 +265,7 @@ namespace ConnectConfig
                         if (tag == "Properties" && ReadProps != null)
                             ReadProps(reader, ref readChildEnd);
                         if (readChildEnd)
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }

@@ -75,7 +75,7 @@ namespace ConnectConfig
                 while (reader.Read())
                 {
                     // Stop at this element's own end tag and report through readEnd that it has
-                    // been consumed, so the caller must not call ReadEndElement again.
+                    // been consumed, so the caller must not call SkipToEndElement again.
                     if (XmlNodeType.EndElement == reader.NodeType && reader.Name == closeOnEndPropInterfaceName)
                     {
                         readEnd = false;
@@ -85,13 +85,13 @@ namespace ConnectConfig
                     {
                         // readEnd2 tells the caller whether the end tag of TransformerConfig is
                         // still unread. An empty element has no end tag, so it starts false and
-                        // ReadEndElement is skipped; a nested reader that consumes the end tag
+                        // SkipToEndElement is skipped; a nested reader that consumes the end tag
                         // itself sets it back to false.
                         bool readEnd2 = !reader.IsEmptyElement;
                         if (!reader.IsEmptyElement)
                             ReadXmlTransformerConfig(reader, ref readEnd2);
                         if (readEnd2)
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                     }
                 }
             }

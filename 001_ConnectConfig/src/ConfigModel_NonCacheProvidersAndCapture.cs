@@ -67,7 +67,7 @@ namespace ConnectConfig
                     if (XmlNodeType.EndElement == reader.NodeType && reader.Name == ourElement)
                     {
                         // Signal to the caller that the end tag has already been consumed here, so
-                        // it must not call ReadEndElement again.
+                        // it must not call SkipToEndElement again.
                         readEnd = false;
                         break;
                     }
@@ -121,7 +121,7 @@ namespace ConnectConfig
                         // such as <Subscription name="x"/> avoids consuming the next sibling.
                         if (!reader.IsEmptyElement)
                         {
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -740,7 +740,7 @@ namespace ConnectConfig
                         {
                             // Consumes the rule's end tag so the loop does not see it as a stray
                             // end element.
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -770,7 +770,7 @@ namespace ConnectConfig
                         m_configModel.NotifyAdded(snapshotRule, this);
                         if (hasChildren)
                         {
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }
@@ -800,7 +800,7 @@ namespace ConnectConfig
                             case "TickCaptureRules":
                                 // The local hasChildren flag is passed as readEnd; the sub-reader
                                 // sets it false after consuming the group's end tag, so the
-                                // ReadEndElement below is then skipped.
+                                // SkipToEndElement below is then skipped.
                                 ReadTickRulesXml(reader, ref hasChildren);
                                 break;
                             case "SnapshotCaptureRules":
@@ -812,7 +812,7 @@ namespace ConnectConfig
                         // content, so its end tag must be consumed here.
                         if (hasChildren)
                         {
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
 
                     }
@@ -1155,7 +1155,7 @@ namespace ConnectConfig
 
                         if (hasChildren)
                         {
-                            reader.ReadEndElement();
+                            XmlHelpers.SkipToEndElement(reader);
                         }
                     }
                 }

@@ -73,7 +73,7 @@ namespace ConnectConfig
 
 						}
 
-						if (bIsEmpty) reader.ReadEndElement();
+						if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
 					}
 				}
 			}

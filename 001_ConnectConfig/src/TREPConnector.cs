@@ -235,7 +235,7 @@ namespace ConnectConfig
                                                 break;
                                         }
                                     }
-                                    // Moves back from the attributes so ReadEndElement below
+                                    // Moves back from the attributes so SkipToEndElement below
                                     // applies to the Properties element.
                                     reader.MoveToElement();
                                     break;
@@ -243,7 +243,7 @@ namespace ConnectConfig
 
                             if (thisReadEnd)
                             {
-                                reader.ReadEndElement();
+                                XmlHelpers.SkipToEndElement(reader);
                             }
                         }
                     }
