@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -130,6 +131,42 @@ namespace Tests.ConnectConfig
                 Assert.StartsWith("Untitled - ", empty.Text);
                 Assert.Equal(new[] { "ConnectConfig", "Logging", "Providers", "Server (InterConnect)", "Includes", "extra\\client_extra.xml" }, Nodes(form));
                 Assert.StartsWith(ConfigFile("client.xml") + " - ", form.Text);
+
+                // every kind of entry, saved, then written by hand with end tags: it opens the same
+                ConfigModel model = Field<ConfigModel>(empty, "m_model");
+                model.GetLogging(true); model.GetAuditing(true); model.GetLicence(true); model.GetSupportInfo(true);
+                model.GetCacheConfig(true); model.GetExcelConfig(true); model.GetCacheHost(true); model.GetCacheHostDataFlow(true);
+                model.GetDataCollector(true); model.GetFIXConnector(true); model.GetTREPConnector(true); model.GetWSConnector(true);
+                model.GetWSJConnector(true); model.GetDefaultProviders(true); model.AddProfile(true); model.AddCopyDirectory(true);
+                model.AddHTTPGetFiles(true); model.AddManagedProcess(true).At = "08:00"; model.AddEnvVar(true);
+                model.AddInclude(true).File = "a.xml";
+                foreach (var c in model.GetAvailableProviders())
+                    model.AddProvider((ConfigModelProviders.Provider)Activator.CreateInstance(c.GetType(), c.GetClass()), true);
+                foreach (var c in model.GetAvailableCaptures())
+                    model.AddCapture((ConfigModelCapture.Capture)Activator.CreateInstance(c.GetType(), c.GetClass()), true);
+                foreach (var c in model.GetAvailableTransformers())
+                    model.AddTransformer((ConfigModelTransformer.Transformer)Activator.CreateInstance(c.GetType(), c.GetClass()), true);
+                string selfClosing = ConfigFile("all.xml"), withEndTags = ConfigFile("all-end-tags.xml");
+                model.SaveFile(selfClosing);
+                File.WriteAllText(withEndTags, Regex.Replace(File.ReadAllText(selfClosing), @"<(\w+)([^<>]*?) ?/>", "<$1$2></$1>"));
+                foreach (string file in new[] { selfClosing, withEndTags })
+                {
+                    using (MessageBoxes boxes = new MessageBoxes())
+                    using (ConfigForm reread = new ConfigForm(file))
+                    {
+                        Assert.Empty(boxes.Texts);
+                        Assert.Equal(Nodes(empty), Nodes(reread));
+                        Field<ConfigModel>(reread, "m_model").SaveFile(file);
+                    }
+                }
+                Assert.Equal(File.ReadAllText(selfClosing), File.ReadAllText(withEndTags));
+
+                // a new FIX connector, and one read back, has its declared defaults; TLS 1.3, the
+                // default, is left out
+                XElement fix = XDocument.Load(selfClosing).Root.Element("FIXConnector").Element("Properties");
+                Assert.Equal("60", (string)fix.Attribute("FIXHeartBeatInterval"));
+                Assert.Equal("3", (string)fix.Attribute("numGroups"));
+                Assert.Null(fix.Attribute("minimumTLSVersion"));
             }
         }
 

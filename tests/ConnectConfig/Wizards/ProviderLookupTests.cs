@@ -54,6 +54,8 @@ namespace Tests.ConnectConfig.Wizards
             AddInclude(feeds, @"sub\deep.xml");
             Assert.Equal(Tuple.Create(true, deep, true), Find(new[] { "MAMA", "EntMAMA" }, "MAMA"));
 
+            // deep.xml includes client.xml again: the search for a missing name still ends
+            AddInclude(deep, @"..\..\client.xml");
             Assert.False(Find(new[] { "OpenMAMA" }, "Nowhere").Item1);
             Assert.Empty(m_boxes.Texts);
         }

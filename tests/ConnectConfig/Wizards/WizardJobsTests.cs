@@ -78,6 +78,45 @@ namespace Tests.ConnectConfig.Wizards
             Assert.Equal("backup2.test:8556", (string)props.Attribute("address"));
             Assert.Equal("bob-key", Connect.DecryptPasskey((string)props.Attribute("passkey")));
             Assert.Equal(clientXml, File.ReadAllText(m_client.Config("client.xml")));
+
+            // a provider viewed before going back leaves nothing in the fields of the next one
+            using (ConfigForm form = new ConfigForm())
+            {
+                form.Show();
+                WhenOpen<WizardServerClient>(w =>
+                {
+                    ListBox list = Field<ListBox>(w, "listBoxExistingProxyProviders");
+                    Func<string, int> item = text => list.Items.Cast<object>().ToList().FindIndex(i => list.GetItemText(i) == text);
+                    list.SelectedIndex = item("Backup (client_feeds.xml)");
+                    Field<Button>(w, "butNext").PerformClick();
+                    Field<Button>(w, "butBack").PerformClick();
+                    list.SelectedIndex = item("Server (client.xml)");
+                    Field<Button>(w, "butNext").PerformClick();
+                    Field<Button>(w, "butOK").PerformClick();
+                });
+                Click(form, "connectServerClientToolStripMenuItem");
+            }
+            props = Props(m_client.Config("client.xml"), "Server");
+            Assert.Null(props.Attribute("secondaryAddress"));
+            Assert.Null(props.Attribute("socksAddress"));
+
+            // without a client.xml, the new provider is written to a new one
+            File.Delete(m_client.Config("client.xml"));
+            using (ConfigForm form = new ConfigForm())
+            {
+                form.Show();
+                WhenOpen<WizardServerClient>(w =>
+                {
+                    Field<RadioButton>(w, "radioCreateNew").Checked = true;
+                    Field<TextBox>(w, "textNewProxyProvider").Text = "Fresh";
+                    Field<Button>(w, "butNext").PerformClick();
+                    Field<TextBox>(w, "textUsername").Text = "fred";
+                    Field<TextBox>(w, "textPasskey").Text = "fred-key";
+                    Field<Button>(w, "butOK").PerformClick();
+                });
+                Click(form, "connectServerClientToolStripMenuItem");
+            }
+            Assert.Equal("fred", (string)Props(m_client.Config("client.xml"), "Fresh").Attribute("username"));
         }
 
         [Fact]
@@ -100,6 +139,18 @@ namespace Tests.ConnectConfig.Wizards
             Assert.Equal("uat-excel.bonds.example:443", (string)props.Attribute("address"));
             Assert.Equal("uat-key", Connect.DecryptPasskey((string)props.Attribute("passkey")));
             Assert.Empty(Includes(m_client.Config("client.xml")));
+
+            // a known host typed with the plain port keeps that port and TLS off
+            using (GarreraClientConfig w = new GarreraClientConfig())
+            {
+                w.Show();
+                Field<TextBox>(w, "tbServerAddress").Text = "excel.bonds.example:8555";
+                Assert.True(Field<RadioButton>(w, "envProd").Checked);
+                Field<Button>(w, "butOK").PerformClick();
+            }
+            props = Props(m_client.Config("client.xml"), "Server");
+            Assert.Equal("excel.bonds.example:8555", (string)props.Attribute("address"));
+            Assert.Equal("0", (string)props.Attribute("useTLS"));
         }
 
         [Fact]
@@ -126,6 +177,7 @@ namespace Tests.ConnectConfig.Wizards
         public void MarketplaceQuickSetupRenamesTheOldProviderAndIncludesItsFile()
         {
             string marketplace = m_client.Config("client_marketplace.xml");
+            File.WriteAllText(marketplace, File.ReadAllText(marketplace).Replace("username=", "secondaryAddress=\"dr.vendor.example:443\" socksAddress=\"socks.test:1080\" username="));
             using (ConfigForm form = new ConfigForm())
             {
                 form.Show();
@@ -133,6 +185,9 @@ namespace Tests.ConnectConfig.Wizards
                 WhenOpen<ZallaVioClientConfig>(w =>
                 {
                     user = Field<TextBox>(w, "tbUsername").Text;
+                    // the secondary server and the SOCKS server are cleared
+                    Field<TextBox>(w, "tbSecServerAddress").Text = "";
+                    Field<TextBox>(w, "tbSOCKSServer").Text = "";
                     Field<Button>(w, "butOK").PerformClick();
                 });
                 Click(form, "zallaVioMarketplaceToolStripMenuItem");
@@ -141,6 +196,8 @@ namespace Tests.ConnectConfig.Wizards
                 Assert.Equal("Marketplace (InterConnect)", SelectedNode(form));
             }
             Assert.Equal("InterConnect", (string)Provider(marketplace, "Marketplace").Attribute("class"));
+            Assert.Null(Props(marketplace, "Marketplace").Attribute("secondaryAddress"));
+            Assert.Null(Props(marketplace, "Marketplace").Attribute("socksAddress"));
             Assert.DoesNotContain(XDocument.Load(marketplace).Descendants("Provider"), p => (string)p.Attribute("name") == "ZallaVio");
             Assert.Equal(new[] { @"feeds\client_feeds.xml", "client_marketplace.xml" }, Includes(m_client.Config("client.xml")));
             Assert.Equal("cachehost.test:443", (string)Props(m_client.Config("client.xml"), "Server").Attribute("address"));
@@ -233,6 +290,15 @@ namespace Tests.ConnectConfig.Wizards
             Assert.Equal("0", (string)Provider(bloomberg, "BloombergAppliance").Attribute("enable"));
             Assert.Equal("0", (string)Provider(bloomberg, "B-Pipe").Attribute("enable"));
             Assert.Contains("client_bloomberg.xml", Includes(m_client.Config("client.xml")));
+
+            // a provider file that fails to load is not overwritten by OK
+            File.WriteAllText(bloomberg, "<Config><Providers>");
+            using (WizardBloombergProfessional w = new WizardBloombergProfessional())
+            {
+                w.Show();
+                Field<Button>(w, "butOK").PerformClick();
+            }
+            Assert.Equal("<Config><Providers>", File.ReadAllText(bloomberg));
         }
 
         [Fact]
