@@ -25,7 +25,7 @@ namespace Tests.ConnectMonitor
     {
         const string ConfigKey = @"Software\IxviLin Ltd\CALVIZO Connect\ConnectMonitor";
         static string Here([CallerFilePath] string path = "") => Path.GetDirectoryName(path);
-        static readonly string MonitorBin = Path.Combine(Here(), "..", "..", "002_ConnectMonitor", "bin", "Debug");
+        static readonly string MonitorBin = Path.Combine(Here(), "..", "..", "ConnectMonitor", "bin", "Debug");
 
         readonly Process m_server;
         readonly BlockingCollection<string> m_serverOut = new BlockingCollection<string>();
