@@ -501,7 +501,7 @@ namespace ConnectConfig
 							// The name is misleading: this is true for non-empty elements. The
 							// handlers clear it when they consume the end tag themselves, and
 							// otherwise the end tag is consumed here.
-							bool bIsEmpty = !reader.IsEmptyElement;
+							bool childReadEnd = !reader.IsEmptyElement;
 							switch (reader.Name)
 							{
 								case "Connectivity":
@@ -643,12 +643,12 @@ namespace ConnectConfig
 									ReadConLogXml(reader);
 									break;
 								case "Replication":
-                  ReadReplXml(reader, ref bIsEmpty);
+                  ReadReplXml(reader, ref childReadEnd);
 									break;
                 case "Flow":
                   // Passing false means a data flow created while loading does not get new-item
                   // defaults.
-                  GetDataFlow(false).ReadXml(reader, ref bIsEmpty);
+                  GetDataFlow(false).ReadXml(reader, ref childReadEnd);
                   break;
                 case "Restart":
 									ReadRestartXml(reader);
@@ -657,7 +657,7 @@ namespace ConnectConfig
 									break;
 							}
 
-							if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
+							if (childReadEnd) XmlHelpers.SkipToEndElement(reader);
             }
 					}
 				}
@@ -781,14 +781,14 @@ namespace ConnectConfig
 
             if (System.Xml.XmlNodeType.Element == reader.NodeType)
             {
-              bool bIsEmpty = !reader.IsEmptyElement;
+              bool childReadEnd = !reader.IsEmptyElement;
               switch (reader.Name)
               {
                 case "Connections":
-                  ReadReplConnsXml(reader, ref bIsEmpty);
+                  ReadReplConnsXml(reader, ref childReadEnd);
                   break;
               }
-              if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
+              if (childReadEnd) XmlHelpers.SkipToEndElement(reader);
             }
           }
         }
@@ -828,7 +828,7 @@ namespace ConnectConfig
 
             if (System.Xml.XmlNodeType.Element == reader.NodeType)
             {
-              bool bIsEmpty = !reader.IsEmptyElement;
+              bool childReadEnd = !reader.IsEmptyElement;
               switch (reader.Name)
               {
                 case "Connection":
@@ -883,7 +883,7 @@ namespace ConnectConfig
                   }
                   break;
               }
-              if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
+              if (childReadEnd) XmlHelpers.SkipToEndElement(reader);
             }
           }
         }

@@ -355,7 +355,7 @@ namespace ConnectConfig
                             // An element that is not self-closing has an end tag of its own. This
                             // flag records that before the attributes are visited, so the end tag
                             // can be consumed after the switch.
-                            bool bAtEndElement = !reader.IsEmptyElement;
+                            bool childReadEnd = !reader.IsEmptyElement;
 
                             switch (reader.Name)
                             {
@@ -519,7 +519,7 @@ namespace ConnectConfig
 
                             // This reader never steps into child content, so the element's
                             // content is passed over up to its end tag here.
-                            if (bAtEndElement)
+                            if (childReadEnd)
                             {
                                 XmlHelpers.SkipToEndElement(reader);
                             }
@@ -637,23 +637,23 @@ namespace ConnectConfig
                         }
                         else if (XmlNodeType.Element == reader.NodeType)
                         {
-                            bool bAtEndElement = !reader.IsEmptyElement;
+                            bool childReadEnd = !reader.IsEmptyElement;
                             switch (reader.Name)
                             {
                                 case "FlowMappingDefs":
-                                    // The child reads its own subtree and clears bAtEndElement
+                                    // The child reads its own subtree and clears childReadEnd
                                     // when it has consumed the end tag itself. This relies on
                                     // OnInit having created m_mappingDefs and m_dataSets
                                     // beforehand, because otherwise these calls hit null.
-                                    m_mappingDefs.ReadXml(reader, ref bAtEndElement);
+                                    m_mappingDefs.ReadXml(reader, ref childReadEnd);
                                     break;
                                 case "FlowDataSets":
-                                    m_dataSets.ReadXml(reader, ref bAtEndElement);
+                                    m_dataSets.ReadXml(reader, ref childReadEnd);
                                     break;
                             }
                             // This only runs when the child left its end tag unread. A
                             // self-closing child never sets the flag in the first place.
-                            if (bAtEndElement)
+                            if (childReadEnd)
                                 XmlHelpers.SkipToEndElement(reader);
                         }
                     }
@@ -1020,7 +1020,7 @@ namespace ConnectConfig
                             }
                             else if (XmlNodeType.Element == reader.NodeType)
                             {
-                                bool bAtEndElement = !reader.IsEmptyElement;
+                                bool childReadEnd = !reader.IsEmptyElement;
                                 switch (reader.Name)
                                 {
                                     case "FieldMapping":
@@ -1030,13 +1030,13 @@ namespace ConnectConfig
                                             // Unknown child elements are skipped, but their end
                                             // tags are still consumed.
                                             FieldMapping newItem = new FieldMapping(m_configModel, this);
-                                            newItem.ReadXml(reader, ref bAtEndElement);
+                                            newItem.ReadXml(reader, ref childReadEnd);
                                             m_items.Add(newItem);
                                             m_configModel.NotifyAdded(newItem, this);
                                             break;
                                         }
                                 }
-                                if (bAtEndElement)
+                                if (childReadEnd)
                                     XmlHelpers.SkipToEndElement(reader);
                             }
                         }

@@ -361,7 +361,7 @@ namespace ConnectConfig
             public override void ReadXml(XmlReader reader, ref bool readEnd)
             {
                 bool fileSpecified = false;
-                bool fileOmitted = false;
+                bool providerSpecified = false;
                 for (int i = 0; i < reader.AttributeCount; ++i)
                 {
                     reader.MoveToAttribute(i);
@@ -369,7 +369,7 @@ namespace ConnectConfig
                     {
                         case "file": File = reader.Value; fileSpecified = true; break;
                         case "code": Code = reader.Value; break;
-                        case "provider": Provider = reader.Value; fileOmitted = true; break;
+                        case "provider": Provider = reader.Value; providerSpecified = true; break;
                     }
                 }
                 // A provider given without a file would otherwise keep the default "licence.txt",
@@ -377,7 +377,7 @@ namespace ConnectConfig
                 // provider="P" reads back as File "" and Provider "P", and is saved as
                 // provider="P". If both file and provider are present, the file is kept and takes
                 // precedence.
-                if (fileOmitted && !fileSpecified && Provider != "")
+                if (providerSpecified && !fileSpecified && Provider != "")
                 {
                     File = ""; // using Provider, so unset default file path
                 }

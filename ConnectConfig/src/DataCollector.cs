@@ -64,16 +64,16 @@ namespace ConnectConfig
 
 					if (System.Xml.XmlNodeType.Element == reader.NodeType)
 					{
-						bool bIsEmpty = !reader.IsEmptyElement;
+						bool childReadEnd = !reader.IsEmptyElement;
 						switch (reader.Name)
 						{
 							case "DataCollectionTasks":
-                m_tasks.ReadXml(reader, ref bIsEmpty);
+                m_tasks.ReadXml(reader, ref childReadEnd);
                 break;
 
 						}
 
-						if (bIsEmpty) XmlHelpers.SkipToEndElement(reader);
+						if (childReadEnd) XmlHelpers.SkipToEndElement(reader);
 					}
 				}
 			}
