@@ -243,7 +243,7 @@ namespace ConnectConfig
             /// Reads Field children until this element's end tag; readEnd is passed through to each
             /// field and set false when the end tag is consumed.
             /// </summary>
-            void ReadDataSetsXml(XmlReader reader, ref bool readEnd)
+            void ReadFieldsXml(XmlReader reader, ref bool readEnd)
             {
                 string endTag = reader.Name;
 
@@ -262,12 +262,12 @@ namespace ConnectConfig
                                 // Sampled before the field reads its attributes, while the reader
                                 // is still on the Field start element.
                                 bool thisReadEnd = !reader.IsEmptyElement;
-                                FIXConnectorField fixDataSet = new FIXConnectorField("", m_configModel, this);
-                                fixDataSet.ReadXml(reader, ref readEnd);
-                                m_fields.Add(fixDataSet);
+                                FIXConnectorField fixField = new FIXConnectorField("", m_configModel, this);
+                                fixField.ReadXml(reader, ref readEnd);
+                                m_fields.Add(fixField);
                                 // Notifies the model so the tree shows fields loaded from file the
                                 // same way as fields added through AddSubItem.
-                                m_configModel.NotifyAdded(fixDataSet, this);
+                                m_configModel.NotifyAdded(fixField, this);
                                 if (thisReadEnd)
                                 {
                                     XmlHelpers.SkipToEndElement(reader);
@@ -284,7 +284,7 @@ namespace ConnectConfig
                 // children to read.
                 if (readEnd)
                 {
-                    ReadDataSetsXml(reader, ref readEnd);
+                    ReadFieldsXml(reader, ref readEnd);
                 }
             }
 

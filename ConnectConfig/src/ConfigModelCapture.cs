@@ -156,7 +156,7 @@ namespace ConnectConfig {
 
 				//Capture attributes
 				Capture cap = null;
-				string cLass = reader.GetAttribute("class");
+				string capClass = reader.GetAttribute("class");
 				string name = reader.GetAttribute("name");
 				string enable = reader.GetAttribute("enable");
 				// A missing enable attribute means enabled, matching the constructor default.
@@ -164,12 +164,12 @@ namespace ConnectConfig {
 
 				// A Capture element with no class or no name is skipped and null is returned; the
 				// caller must allow for that.
-				if (cLass != null && name != null) {
-					cap = configModel.CreateCapture(cLass, name, isEnabled);
+				if (capClass != null && name != null) {
+					cap = configModel.CreateCapture(capClass, name, isEnabled);
 					// An unknown class name is fatal rather than skipped, so one unrecognised
 					// connector stops the load.
 					if (cap == null)
-						throw (new Exception("Unable to create capture class [" + cLass + "], name [" + name + "]"));
+						throw (new Exception("Unable to create capture class [" + capClass + "], name [" + name + "]"));
 					// The attributes above must be read before ReadXml moves the reader off the
 					// start element.
 					cap.ReadXml(reader, ref provReadEnd);

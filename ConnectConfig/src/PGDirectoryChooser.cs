@@ -41,11 +41,11 @@ namespace ConnectConfig
 				edSvc = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
 			}
 
-			PropertyDescriptor desciptor = context.PropertyDescriptor;
-			if (desciptor != null)
+			PropertyDescriptor descriptor = context.PropertyDescriptor;
+			if (descriptor != null)
 			{
 				m_editTarget = context.Instance;
-				m_editTargetName = desciptor.Name;
+				m_editTargetName = descriptor.Name;
 			}
 
 			// Get the property grid control associated with this editor instance.

@@ -308,10 +308,10 @@ namespace ConnectConfig
                     GetAncillaryConfigFiles(directory, allconfigfiles, Path.GetDirectoryName(m_filename));
                 }
                 //Obtain the log files
-                string[] uroboroslogfile = Directory.GetFiles(Utils.GetClientLogDir(), "*.log");
+                string[] logFiles = Directory.GetFiles(Utils.GetClientLogDir(), "*.log");
                 // Each file counts twice, once when it is copied and once when it is added to the
                 // zip.
-                UpdateProgress((uroboroslogfile.Count() + allconfigfiles.Count) * 2);
+                UpdateProgress((logFiles.Count() + allconfigfiles.Count) * 2);
 
                 //create temp directory outside local garrera configs directory - avoid creating recursive folders
                 string temppath = Path.Combine(Path.GetTempPath(), "MDXConnect_UserLogs_" + DateTime.Now.ToString("yyyyMMddHHmmss"));
@@ -347,7 +347,7 @@ namespace ConnectConfig
                     }
                 }
 
-                foreach (var logFile in uroboroslogfile)
+                foreach (var logFile in logFiles)
                 {
                     if (m_compressingCanceled)
                         break;

@@ -569,13 +569,13 @@ namespace ConnectConfig
                         m_clientFileModel = new ConfigModel(null, null);
                         m_clientFileModel.LoadFile(m_filename);
                         ConfigModel.Include providerInclude = m_clientFileModel.GetInclude(PROVIDER_FILENAME_TO_INCLUDE);
-                        bool providerWasIncluded = false;
-                        // providerWasIncluded is true only when the include was missing and has
+                        bool includeAdded = false;
+                        // includeAdded is true only when the include was missing and has
                         // just been added to the in-memory client model. The include reaches disk
                         // only when OK saves m_clientFileModel.
                         if (providerInclude == null)
                         {
-                            providerWasIncluded = true;
+                            includeAdded = true;
                             // Create new provider include
                             providerInclude = m_clientFileModel.AddInclude(false);
                             providerInclude.File = PROVIDER_FILENAME_TO_INCLUDE;
@@ -589,7 +589,7 @@ namespace ConnectConfig
 
                             // Only a freshly added include disables the RMDS RFA provider. An
                             // existing include leaves it as it is.
-                            if (providerWasIncluded)
+                            if (includeAdded)
                             {
                                 // get RMDS RFA provider and disable it
                                 ConfigModelProviders.Provider rmdsProvider = m_providerToChangeModel.GetExistingProvider("RMDS");

@@ -306,10 +306,10 @@ namespace ConnectMonitor
                 m_toastCorner = toastCorner;
 
                 // Save the setting to the registry - note that the setting is the inverse of
-                // the "M_fToastNotify" setting.
-                bool wincornot = !m_fToastNotify;
+                // the m_fToastNotify setting.
+                bool useWindowsNotifications = !m_fToastNotify;
                 RegistryKey key = Registry.CurrentUser.CreateSubKey(c_configKey);
-                key.SetValue(c_configUseWindowsNotifications, wincornot, RegistryValueKind.DWord);
+                key.SetValue(c_configUseWindowsNotifications, useWindowsNotifications, RegistryValueKind.DWord);
                 key.SetValue(c_configNotifPositionInApp, m_fNotifyPositionInApp, RegistryValueKind.DWord);
                 key.SetValue(c_configNotifPrimaryDisplay, m_fNotifyPrimaryDisplay, RegistryValueKind.DWord);
                 // The corner is stored as its integer value and unboxed straight back to the enum
