@@ -708,10 +708,10 @@ namespace ConnectConfig
                 regobj = regKey.GetValue("TextEditor");
                 if (regobj != null)
                 {
-                    string test = regobj as string;
-                    if (test != null)
+                    string textEditor = regobj as string;
+                    if (textEditor != null)
                     {
-                        PGExternalFileEditor.TextEditor = test;
+                        PGExternalFileEditor.TextEditor = textEditor;
                     }
                 }
             }

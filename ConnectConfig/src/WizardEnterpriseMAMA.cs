@@ -21,7 +21,7 @@ namespace ConnectConfig {
         /// The only include file this dialog looks up, adds or edits.
         /// </summary>
         const string PROVIDER_FILENAME_TO_INCLUDE = "client_mama.xml";  // The provider to be changed - don't allow anything else to be modified.
-        ConfigModelProviders.Provider m_mAMAProvider;
+        ConfigModelProviders.Provider m_mamaProvider;
         /// <summary>
         /// Stays false until a provider has been shown; it gates SwitchProviders.
         /// </summary>
@@ -109,14 +109,14 @@ namespace ConnectConfig {
         /// </summary>
         private void ReadProviderConfig() {
             ConfigModelProviders.MAMAProviderBase2 thisProv = null;
-            if (m_mAMAProvider != null && m_mAMAProvider is ConfigModelProviders.MAMAProvider) {
+            if (m_mamaProvider != null && m_mamaProvider is ConfigModelProviders.MAMAProvider) {
                 
                 comboEntitlements.SelectedItem = "Non-entitled (MAMA)";
-                thisProv = (ConfigModelProviders.MAMAProvider)m_mAMAProvider;
-            } else if (m_mAMAProvider != null && m_mAMAProvider is ConfigModelProviders.EntMAMAProvider) {
+                thisProv = (ConfigModelProviders.MAMAProvider)m_mamaProvider;
+            } else if (m_mamaProvider != null && m_mamaProvider is ConfigModelProviders.EntMAMAProvider) {
 
                 comboEntitlements.SelectedItem = "Entitled (EntMAMA)";
-                thisProv = (ConfigModelProviders.EntMAMAProvider)m_mAMAProvider;
+                thisProv = (ConfigModelProviders.EntMAMAProvider)m_mamaProvider;
             }
 
             comboBridge.SelectedItem = thisProv.Bridge;
@@ -152,7 +152,7 @@ namespace ConnectConfig {
                 m_clientFileModel = null;
                 m_providerToChangeFileName = findResults.filename;
                 m_providerToChangeModel = findResults.model;
-                m_mAMAProvider = findResults.provider;
+                m_mamaProvider = findResults.provider;
                 ReadProviderConfig();
                 return;
             }
@@ -210,10 +210,10 @@ namespace ConnectConfig {
                         m_providerToChangeModel.LoadFile(m_providerToChangeFileName);
 
                         // Read file, get provider to edit
-                        m_mAMAProvider = m_providerToChangeModel.GetExistingProvider("MAMA");
-                        // With no provider, m_mAMAProvider stays null and WriteConfig writes
+                        m_mamaProvider = m_providerToChangeModel.GetExistingProvider("MAMA");
+                        // With no provider, m_mamaProvider stays null and WriteConfig writes
                         // nothing.
-                        if (m_mAMAProvider == null) {
+                        if (m_mamaProvider == null) {
                             MessageBox.Show("Provider ‘MAMA’ not found in 'client_mama.xml'", "MAMA not found",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                         } else {
@@ -237,8 +237,8 @@ namespace ConnectConfig {
         private void WriteConfig() {
             try {
                 // If nothing was loaded, OK closes the dialog without writing files.
-                if (m_providerToChangeModel != null && m_mAMAProvider != null) {
-                    ConfigModelProviders.MAMAProviderBase2 thisProv = m_mAMAProvider as ConfigModelProviders.MAMAProviderBase2;
+                if (m_providerToChangeModel != null && m_mamaProvider != null) {
+                    ConfigModelProviders.MAMAProviderBase2 thisProv = m_mamaProvider as ConfigModelProviders.MAMAProviderBase2;
                     thisProv.Bridge = (ConfigModelProviders.MAMAProviderBase2.EBridge)comboBridge.SelectedItem;
                     thisProv.PropertiesDirectory = textPropertiesDirectory.Text; 
                     thisProv.PropertiesFile = textPropertiesFile.Text; 
@@ -352,7 +352,7 @@ namespace ConnectConfig {
             }
 
             // Copy common columns
-            Utils.CopyPropertiesTo(m_mAMAProvider, newProv);
+            Utils.CopyPropertiesTo(m_mamaProvider, newProv);
 
             // Change bridge directory if it clashes with the current enterprise or mama providers
             var prop = newProv.GetType().GetProperty("BridgeDirectory");
@@ -380,8 +380,8 @@ namespace ConnectConfig {
             }
 
             m_providerToChangeModel.AddProvider(newProv, false);
-            // WriteConfig reads m_mAMAProvider, so it must point at the newly added provider.
-            m_mAMAProvider = newProv;
+            // WriteConfig reads m_mamaProvider, so it must point at the newly added provider.
+            m_mamaProvider = newProv;
 
         }
 

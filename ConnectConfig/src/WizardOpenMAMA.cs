@@ -124,16 +124,16 @@ namespace ConnectConfig
         private void ReadProviderConfig(ConfigModelProviders.Provider prov)
         {
             // The cast throws on any other provider type; both callers check the type first.
-            ConfigModelProviders.OpenMAMAProvider prov2 = (ConfigModelProviders.OpenMAMAProvider)prov;
+            ConfigModelProviders.OpenMAMAProvider openMamaProvider = (ConfigModelProviders.OpenMAMAProvider)prov;
 
-            textPayloadBridge.Text = prov2.PayloadBridge;
-            textBridge.Text = prov2.Bridge;
-            textPropertiesDirectory.Text = prov2.PropertiesDirectory;
-            textPropertiesFile.Text = prov2.PropertiesFile;
-            textMainTransport.Text = prov2.MainTransport;
-            textDefaultSubSource.Text = prov2.DefaultSubSource;
-            textPubTransport.Text = prov2.PubTransport;
-            textDefaultPubSource.Text = prov2.DefaultPubSource;
+            textPayloadBridge.Text = openMamaProvider.PayloadBridge;
+            textBridge.Text = openMamaProvider.Bridge;
+            textPropertiesDirectory.Text = openMamaProvider.PropertiesDirectory;
+            textPropertiesFile.Text = openMamaProvider.PropertiesFile;
+            textMainTransport.Text = openMamaProvider.MainTransport;
+            textDefaultSubSource.Text = openMamaProvider.DefaultSubSource;
+            textPubTransport.Text = openMamaProvider.PubTransport;
+            textDefaultPubSource.Text = openMamaProvider.DefaultPubSource;
         }
 
         private void ReadConfig()
@@ -192,30 +192,30 @@ namespace ConnectConfig
                             string includeFilename = Connect.FindRelativeConfig(m_filename, inc.File);
                             providerConfigModel.LoadFile(includeFilename);
 
-                            ConfigModelProviders.Provider tmpPrd = providerConfigModel.GetExistingProvider("MAMA");
-                            if (tmpPrd != null && tmpPrd is ConfigModelProviders.MAMAProvider &&
-                                ((ConfigModelProviders.MAMAProvider)tmpPrd).Enable)
+                            ConfigModelProviders.Provider mamaProvider = providerConfigModel.GetExistingProvider("MAMA");
+                            if (mamaProvider != null && mamaProvider is ConfigModelProviders.MAMAProvider &&
+                                ((ConfigModelProviders.MAMAProvider)mamaProvider).Enable)
                             {
                                 MessageBox.Show("Enterprise MAMA and OpenMAMA providers may not be used in the same configuration.",
                                                 m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
-                            else if (tmpPrd != null && tmpPrd is ConfigModelProviders.EntMAMAProvider &&
-                                     ((ConfigModelProviders.EntMAMAProvider)tmpPrd).Enable)
+                            else if (mamaProvider != null && mamaProvider is ConfigModelProviders.EntMAMAProvider &&
+                                     ((ConfigModelProviders.EntMAMAProvider)mamaProvider).Enable)
                             {
                                 MessageBox.Show("Enterprise MAMA and OpenMAMA providers may not be used in the same configuration.",
                                                 m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                             else
                             {
-                                tmpPrd = providerConfigModel.GetExistingProvider("EntMAMA");
-                                if (tmpPrd != null && tmpPrd is ConfigModelProviders.MAMAProvider &&
-                                    ((ConfigModelProviders.MAMAProvider)tmpPrd).Enable)
+                                mamaProvider = providerConfigModel.GetExistingProvider("EntMAMA");
+                                if (mamaProvider != null && mamaProvider is ConfigModelProviders.MAMAProvider &&
+                                    ((ConfigModelProviders.MAMAProvider)mamaProvider).Enable)
                                 {
                                     MessageBox.Show("Enterprise MAMA and OpenMAMA providers may not be used in the same configuration.",
                                                     m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 }
-                                else if (tmpPrd != null && tmpPrd is ConfigModelProviders.EntMAMAProvider &&
-                                         ((ConfigModelProviders.EntMAMAProvider)tmpPrd).Enable)
+                                else if (mamaProvider != null && mamaProvider is ConfigModelProviders.EntMAMAProvider &&
+                                         ((ConfigModelProviders.EntMAMAProvider)mamaProvider).Enable)
                                 {
                                     MessageBox.Show("Enterprise MAMA and OpenMAMA providers may not be used in the same configuration.",
                                                     m_formTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -282,18 +282,18 @@ namespace ConnectConfig
                     ConfigModelProviders.Provider prov = m_providerToChangeModel.GetExistingProvider("OpenMAMA");
                     if (prov != null && prov is ConfigModelProviders.OpenMAMAProvider)
                     {
-                        ConfigModelProviders.OpenMAMAProvider prov2 = (ConfigModelProviders.OpenMAMAProvider)prov;
+                        ConfigModelProviders.OpenMAMAProvider openMamaProvider = (ConfigModelProviders.OpenMAMAProvider)prov;
 
                         // Saving always enables the provider, even if it was disabled in the file.
-                        prov2.Enable = true;
-                        prov2.PayloadBridge = textPayloadBridge.Text;
-                        prov2.Bridge = textBridge.Text;
-                        prov2.PropertiesDirectory = textPropertiesDirectory.Text;
-                        prov2.PropertiesFile = textPropertiesFile.Text;
-                        prov2.MainTransport = textMainTransport.Text;
-                        prov2.DefaultSubSource = textDefaultSubSource.Text;
-                        prov2.PubTransport = textPubTransport.Text;
-                        prov2.DefaultPubSource = textDefaultPubSource.Text;
+                        openMamaProvider.Enable = true;
+                        openMamaProvider.PayloadBridge = textPayloadBridge.Text;
+                        openMamaProvider.Bridge = textBridge.Text;
+                        openMamaProvider.PropertiesDirectory = textPropertiesDirectory.Text;
+                        openMamaProvider.PropertiesFile = textPropertiesFile.Text;
+                        openMamaProvider.MainTransport = textMainTransport.Text;
+                        openMamaProvider.DefaultSubSource = textDefaultSubSource.Text;
+                        openMamaProvider.PubTransport = textPubTransport.Text;
+                        openMamaProvider.DefaultPubSource = textDefaultPubSource.Text;
                     }
 
                     // The client file is saved before the provider file; if that save throws, the
