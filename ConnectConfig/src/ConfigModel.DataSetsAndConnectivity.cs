@@ -48,7 +48,7 @@ namespace ConnectConfig
 					/// its field mappings can be.
 					/// </summary>
 					public override bool IsDeleteSupported() { return false; }
-					public override string[] GetAddItemTypes() { return (new List<string>(new string[] { "Field Mapping" })).ToArray(); }
+					public override string[] GetAddItemTypes() { return new string[] { "Field Mapping" }; }
 					public override TreeEntry AddSubItem(string type, ConfigForm form, ConfigModel model)
 					{
 						// Add to parent
@@ -104,9 +104,7 @@ namespace ConnectConfig
 									// SkipToEndElement moves to it here. Empty elements such as
 									// <FieldMapping/> start false, so no end tag is expected.
 									bool localReadEnd = !reader.IsEmptyElement;
-									var nodeType = reader.Name;
-
-									if (nodeType == "FieldMapping")
+									if (reader.Name == "FieldMapping")
 									{
 										// Element <FieldMapping>
 										DataSet.FieldMapping newItem = new DataSet.FieldMapping(m_configModel, this);
@@ -304,12 +302,10 @@ namespace ConnectConfig
 							else if (XmlNodeType.Element == reader.NodeType)
 							{
 								bool localReadEnd = !reader.IsEmptyElement;
-								var nodeType = reader.Name;
-
 								// Only one FlowMapping is kept. A second <FlowMapping> element is
 								// read into the same instance, and its field mappings are appended
 								// to the ones already there.
-								if (nodeType == "FlowMapping")
+								if (reader.Name == "FlowMapping")
 								{
 									// Element <FlowMapping>
 									m_flowMapping.ReadXml(reader, ref localReadEnd);
@@ -357,7 +353,7 @@ namespace ConnectConfig
 				public DataSets(ConfigModel model) : base("DataSets", 10) { m_configModel = model; }
 				internal override void OnInit() { foreach (var item in m_items) { m_configModel.NotifyAdded(item, this); } }
 				public override bool IsDeleteSupported() { return false; }
-				public override string[] GetAddItemTypes() { return (new List<string>(new string[] { "Data Set" })).ToArray(); }
+				public override string[] GetAddItemTypes() { return new string[] { "Data Set" }; }
 				public override TreeEntry AddSubItem(string type, ConfigForm form, ConfigModel model)
 				{
 					// Add to parent
@@ -429,7 +425,7 @@ namespace ConnectConfig
 				// Lifecycle
 				internal override void OnInit() { foreach (var item in m_items) { m_configModel.NotifyAdded(item, this); } }
 				public override bool IsDeleteSupported() { return false; }
-				public override string[] GetAddItemTypes() { return (new List<string>(new string[] { "Mapping Definition" })).ToArray(); }
+				public override string[] GetAddItemTypes() { return new string[] { "Mapping Definition" }; }
 				public override TreeEntry AddSubItem(string type, ConfigForm form, ConfigModel model)
 				{
 					// Add to parent

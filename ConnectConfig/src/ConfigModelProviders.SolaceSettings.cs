@@ -557,7 +557,7 @@ namespace ConnectConfig
             /// </summary>
             public SolaceProtobufProvider(string provName) : base(provName)
             {
-                XmlHelpers.InitDefaultProperties(this as SolaceProtobufProvider);
+                XmlHelpers.InitDefaultProperties(this);
             }
             /// <summary>
             /// This class name identifies the provider type and is distinct from the Solace

@@ -280,7 +280,7 @@ namespace ConnectConfig
                     case "mode":
                         // What happens when the stored text is not a member of EMode depends on
                         // ParseEnum.
-                        Mode = (EMode)XmlHelpers.ParseEnum<EMode>(value);
+                        Mode = XmlHelpers.ParseEnum<EMode>(value);
                         break;
                 }
             }

@@ -835,7 +835,7 @@ namespace ConnectConfig
 
             public override string[] GetAddItemTypes()
             {
-                return new List<string>(new[] { "Tick Rule", "Snapshot Rule" }).ToArray();
+                return new[] { "Tick Rule", "Snapshot Rule" };
             }
 
 
@@ -1187,7 +1187,7 @@ namespace ConnectConfig
 
             public override string[] GetAddItemTypes()
             {
-                return new List<string>(new[] { "Data Collection Task" }).ToArray();
+                return new[] { "Data Collection Task" };
             }
 
 

@@ -276,7 +276,7 @@ namespace ConnectConfig {
             // If the file text is itself a rooted path, Path.Combine returns it and the directory
             // part is ignored.
             var resultFile = OpenFileDialog(System.IO.Path.Combine(textPropertiesDirectory.Text,textPropertiesFile.Text));
-            if (!String.IsNullOrEmpty(resultFile) && !String.IsNullOrEmpty(resultFile)) {
+            if (!String.IsNullOrEmpty(resultFile)) {
                 // The chosen path is split back into the two fields that are saved separately.
                 this.textPropertiesFile.Text = System.IO.Path.GetFileName(resultFile);
                 this.textPropertiesDirectory.Text = System.IO.Path.GetDirectoryName(resultFile);

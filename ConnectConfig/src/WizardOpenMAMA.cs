@@ -251,7 +251,7 @@ namespace ConnectConfig
                                 MessageBox.Show("Provider ‘OpenMAMA’ not found in 'client_openmama.xml'",
                                                 "OpenMAMA not found", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             }
-                            else if (prov != null && prov is ConfigModelProviders.OpenMAMAProvider)
+                            else if (prov is ConfigModelProviders.OpenMAMAProvider)
                             {
                                 ReadProviderConfig(prov);
                             }

@@ -494,7 +494,7 @@ namespace ConnectConfig
                             // The match is an exact, case-sensitive comparison against the bare
                             // file name. An include written with a path or different casing leaves
                             // the box unchecked.
-                            if (inc != null && inc != null && inc.File == c_strClientDemoInclude)
+                            if (inc != null && inc.File == c_strClientDemoInclude)
                             {
                                 this.checkEnableExampleWorkbooks.Checked = true;
                                 break;
