@@ -652,14 +652,14 @@ namespace ConnectConfig
 			[Category("Connectivity")]
 			[PropertyOrder(100)]
 			[Description("Number of queue items in-flight after which the Cache Host suspends sending to a client until ACKs are received. (Used for message queues only.)")]
-			[DefaultValue(200)]
+			[DefaultValue(c_defaultQueueHighWatermark)]
 			[Advanced]
 			public int QueueHighWatermark { get; set; }
 
 			[Category("Connectivity")]
 			[PropertyOrder(110)]
 			[Description("Number of queue items in-flight at which the Cache Host resumes sending to a client. (Used for message queues only.)")]
-			[DefaultValue(100)]
+			[DefaultValue(c_defaultQueueLowWatermark)]
 			[Advanced]
 			public int QueueLowWatermark { get; set; }
 

@@ -57,7 +57,7 @@ namespace ConnectConfig
             /// </summary>
             [PropertyOrder(80)]
             [DescriptionAttribute("Name of shared cache to use for client notifications.")]
-            [DefaultValue("%Notify")]
+            [DefaultValue(c_defaultNotificationCache)]
             [Advanced()]
             public string NotificationCache { get; set; }
             /// <summary>
@@ -423,7 +423,7 @@ namespace ConnectConfig
             [Category("Replication")]
             [PropertyOrder(52)]
             [DescriptionAttribute("Connection 1\r\nConnection TCP/IP Port (default 8556)")]
-            [DefaultValue(8556)]
+            [DefaultValue(c_nDefaultReplPort)]
             public int Connection1Port { get; set; }
 
             [Category("Replication")]
@@ -444,7 +444,7 @@ namespace ConnectConfig
             [Category("Replication")]
             [PropertyOrder(62)]
             [DescriptionAttribute("Connection 2\r\nConnection TCP/IP Port (default 8556)")]
-            [DefaultValue(8556)]
+            [DefaultValue(c_nDefaultReplPort)]
             public int Connection2Port { get; set; }
 
             [Category("Replication")]
@@ -465,7 +465,7 @@ namespace ConnectConfig
             [Category("Replication")]
             [PropertyOrder(72)]
             [DescriptionAttribute("Connection 3\r\nConnection TCP/IP Port (default 8556)")]
-            [DefaultValue(8556)]
+            [DefaultValue(c_nDefaultReplPort)]
             public int Connection3Port { get; set; }
 
             /// <summary>

@@ -204,8 +204,7 @@ namespace ConnectMonitor
 
         private void ShowStatusForNotification()
         {
-            // Tab 0 is c_tabPageStatus.
-            m_tabControl.SelectedIndex = 0;
+            m_tabControl.SelectedIndex = c_tabPageStatus;
             OpenWindow();
             m_statusTree.Select();
             m_status.SelectItem(m_statusTree, m_lastNotificationId);
@@ -223,8 +222,8 @@ namespace ConnectMonitor
 
         private void OnTabSelected(object sender, System.EventArgs e)
         {
-            // The record viewer is active only while its tab (index 2) is showing.
-            if (m_tabControl.SelectedIndex == 2)
+            // The record viewer is active only while its tab is showing.
+            if (m_tabControl.SelectedIndex == c_tabPageRecordViewer)
             {
                 m_recViewContent.ActivateView(true);
             }
@@ -358,7 +357,7 @@ namespace ConnectMonitor
                 // the node.
                 if (m_status.SelectItem(m_statusTree, id))
                 {
-                    m_tabControl.SelectedIndex = 0;
+                    m_tabControl.SelectedIndex = c_tabPageStatus;
                 }
             }
         }
