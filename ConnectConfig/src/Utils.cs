@@ -127,14 +127,11 @@ namespace ConnectConfig
             public bool found;
         };
 
-        [ThreadStatic]
-        private static HashSet<string> visitedConfigs;
-
         /// <summary>
         /// Depth-first search through config includes. It returns true once the provider name is
         /// found, even if its class is wrong, which stops the search with results left unset.
         /// </summary>
-        static bool FindProviderImpl(string [] provClass, string provName, ref FindProviderResults results, string filename, string baseFilename)
+        static bool FindProviderImpl(string [] provClass, string provName, ref FindProviderResults results, string filename, string baseFilename, HashSet<string> visitedConfigs)
         {
             try
             {
@@ -176,7 +173,7 @@ namespace ConnectConfig
                         foreach (var i in includes)
                         {
                             // Files already visited are skipped, so an include cycle ends.
-                            if (FindProviderImpl(provClass, provName, ref results, i.File, configFilename))
+                            if (FindProviderImpl(provClass, provName, ref results, i.File, configFilename, visitedConfigs))
                             {
                                 return true;
                             }
@@ -196,10 +193,9 @@ namespace ConnectConfig
             FindProviderResults results = new FindProviderResults();
 
             string baseFilename = Utils.BuildClientXMLFilename();
-            visitedConfigs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             // found is true whenever the name matched. Callers must also check that provider is
             // non-null before trusting the class.
-            results.found = FindProviderImpl(provClass, provName, ref results, "client.xml", baseFilename);
+            results.found = FindProviderImpl(provClass, provName, ref results, "client.xml", baseFilename, new HashSet<string>(StringComparer.OrdinalIgnoreCase));
 
             return results;
         }
